@@ -1,0 +1,233 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Cryptlex;
+using OblaLio.Api.V242;
+using OblaLio.Api.V242.Examples.Properties;
+using OblaLio.Api.V242.Extensibility;
+using OblaLio.Api.V242.Modeler;
+
+
+
+namespace OblaLio.Api.V242.Examples
+{
+    class ExportSTLcomponentCapsule : CommandCapsule
+    {
+        public const string CommandName = "Export_v25r1.ExportSTLcomponent";
+        public ExportSTLcomponentCapsule()
+      : base(CommandName, Resources.ExportSTLcomponentText, Resources.ExportSTLcomponent,
+      Resources.ExportSTLcomponentHint)
+        { }
+
+
+        protected override void OnInitialize(Command command)
+        {
+            command.IsEnabled = false;
+
+        }
+
+
+        protected override void OnUpdate(Command command)
+        {
+
+            command.IsEnabled = false;
+
+            try
+            {
+                LexActivator.SetProductData("PRODUCT_DATA_PLACEHOLDER");
+                //Set the unique identifier for your product. 
+                //You can find the product ID on your product's page in the LexActivator Admin Portal.
+                LexActivator.SetProductId("PRODUCT_ID_PLACEHOLDER", LexActivator.PermissionFlags.Default);
+
+#pragma warning disable CS0219
+                
+                int ret = LexActivator.IsLicenseGenuine(); 
+                int ret2 = LexActivator.IsTrialGenuine();
+                
+                
+                 if(ret == 0 || ret2 == 0)
+                {
+                    
+                    command.IsEnabled = true;
+                    
+                }
+                else
+                {
+
+                    
+                    command.IsEnabled = false;
+                }
+
+
+
+                #pragma warning restore CS0219
+
+            }
+            catch (LexActivatorException ex)
+            {
+
+            }
+
+
+        }
+
+     
+
+        protected override void OnExecute(Command command, ExecutionContext context, System.Drawing.Rectangle buttonRect)
+        {
+            Window window = Window.ActiveWindow;
+            window.InteractionMode = InteractionMode.Solid;
+            Document docum = window.Document;
+            Part Prt = docum.MainPart;
+            Part master = Window.ActiveWindow.ActiveContext.ActivePart.Master;
+
+            string Path = Window.ActiveWindow.Document.Path;
+
+            string pathFile = "";
+
+            string messageError = "";
+            System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.CurrentCulture;
+
+            if (ci.ThreeLetterWindowsLanguageName == "FRA")
+            {
+
+                messageError = "Le fichier doit être sauvegardé afin de continuer.";
+
+            }
+            if (ci.ThreeLetterWindowsLanguageName == "ITA")
+            {
+
+                messageError = "Il file deve essere salvato per continuare.";
+
+            }
+            if (ci.ThreeLetterWindowsLanguageName != "ITA" & ci.ThreeLetterWindowsLanguageName != "FRA")
+            {
+
+
+                messageError = "File must be saved to continue.";
+
+            }
+
+
+            if (Settings.Default.radioButtonFilePath.Equals(true))
+            {
+
+
+                if (Path == "")
+                {
+
+
+                    System.Windows.Forms.MessageBox.Show(messageError);
+
+
+                    Command.Execute("Save");
+                    Path = Window.ActiveWindow.Document.Path;
+                    if (Path == "") { return; }
+
+                }
+
+
+                pathFile = System.IO.Path.GetDirectoryName(Path);
+            }
+
+
+            if (Settings.Default.radioButtonChooseFolder.Equals(true))
+            {
+
+                pathFile = Settings.Default.TextBoxPathFolder;
+
+            }
+
+            if (Settings.Default.checkBoxSubFolder.Equals(true))
+
+            {
+
+                pathFile = pathFile + @"\STL";
+
+                if (!System.IO.Directory.Exists(pathFile))
+                {
+
+                    System.IO.Directory.CreateDirectory(pathFile);
+                }
+
+
+
+            }
+
+            ICollection<IDocObject> selection = window.ActiveContext.Selection;
+
+
+
+            if (selection.Count > 0)
+            {
+
+                foreach (IDocObject item in selection)
+                {
+
+
+                    /*  COMPONENT */
+
+                    if (item.GetType().Name == "Component" | item.GetType().Name == "ComponentGeneral")
+
+                    {
+
+
+                      
+
+                        IComponent iComponent = item as IComponent;
+
+
+                        string nom = iComponent.Content.Master.Name;
+
+                        Part partItem = iComponent.Content.Master;
+
+
+                        Window window2 = Window.Create(iComponent.Content.Master, true);
+
+
+                        string namePath = pathFile + @"/" + nom;
+
+
+                        ExportOptions options = ExportOptions.Create();
+                        options.Stl.FileGranularity = StlFileGranularity.OnePerPart; // Choose one of the StlFileGranularity options
+                        options.Stl.Format = StlExportFormat.Ascii; // Choose one of the StlExportFormat options
+
+                        Window.ActiveWindow.Export(WindowExportFormat.Step, pathFile + @"\" + master.Name, options);
+
+                        window2.Close();
+
+                        /* END export STL file  */
+
+
+                    }
+
+                    if (item.GetType().Name != "Component" & item.GetType().Name != "ComponentGeneral")
+                    {
+
+                        System.Windows.Forms.MessageBox.Show("La sélection n'est pas un composant");
+
+                        return;
+
+                    }
+                }
+
+            }
+
+
+            if (selection.Count == 0)
+            {
+
+
+                ExportOptions options = ExportOptions.Create();
+                options.Stl.FileGranularity = StlFileGranularity.OnePerPart; // Choose one of the StlFileGranularity options
+                options.Stl.Format = StlExportFormat.Ascii; // Choose one of the StlExportFormat options
+
+                Window.ActiveWindow.Export(WindowExportFormat.Step, pathFile + @"\" + master.Name, options);
+
+            }
+
+
+
+        }
+
+    }
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+
+using System.Drawing;
+
+using OblaLio.Api.V242;
+using OblaLio.Api.V242.Extensibility;
+using OblaLio.Api.V242.Geometry;
+using OblaLio.Api.V242.Modeler;
+using OblaLio.Api.V242.Examples.Properties;
+
+
+
+
+
+namespace OblaLio.Api.V242.Examples
+{
+    internal class NormalDrawCurvesSheetCapsule : CommandCapsule
+    {
+        public const string CommandName = "Export_v25r1.NormalDrawCurvesSheet";
+        public NormalDrawCurvesSheetCapsule(): base(CommandName, Resources.NormalDrawCurvesSheetText, Resources.NormalCopyEdge, Resources.NormalDrawCurvesSheetHint)
+        {
+        }
+
+        //  This is called in the OblaLio idle loop and other times when the command's status needs to be refreshed
+        protected override void OnUpdate( Command command )
+        {
+            command.IsEnabled = partType == PartType.Unfolded;
+        }
+
+        //  This is called when a user executes the command
+        protected override void OnExecute( Command command, ExecutionContext context, Rectangle buttonRect )
+        {
+            
+            Window window = Window.ActiveWindow;
+            Document cadDoc = Window.ActiveWindow.Document;
+            Part assemblyParts = cadDoc.MainPart;
+            IPart part = Window.ActiveWindow.ActiveContext.ActivePart;
+
+            bool vertRotation = false;
+
+            DesignBody db = null;
+            List<IDesignBody> allBodies = new List<IDesignBody>();
+            GatherBodies(part.Master, allBodies);
+
+            List<Body> bodiesList = new List<Body>();
+            foreach (IDesignBody desBody in allBodies)
+            {
+                Body shape = desBody.Master.Shape;
+                Body copyBody = shape.Copy();
+                bodiesList.Add(copyBody);
+
+            }
+            List<Body> tempsBodies = new List<Body>();
+            Body completeBody = bodiesList[0];
+            foreach (Body bod in bodiesList)
+            {
+                if (bod == completeBody) continue;
+                tempsBodies.Add(bod);
+            }
+            completeBody.Unite(tempsBodies);
+            var faces = completeBody.Faces;
+
+            double maxFaceArea = 0.0;
+            Face faceToSketch = null;
+            foreach (Face currentFace in faces)
+            {
+                if (currentFace.Area > maxFaceArea)
+                {
+                    faceToSketch = currentFace;
+                    maxFaceArea = currentFace.Area;
+                }
+            }
+
+
+            Color color = Color.FromArgb(255, 159, 143, 175);
+            var faceEdges = faceToSketch.Edges;
+
+            List<IDesignCurve> list = new List<IDesignCurve>();
+            List<IDesignCurve> noCirclesCurve = new List<IDesignCurve>();
+
+            foreach (Edge edge in faceEdges)
+            {
+                IDesignCurve crv = DesignCurve.Create(part, edge);
+                list.Add(crv);
+            }
+
+            double maxCurveLength = 0.0;
+            IDesignCurve maxCurve = null;
+            var crvs = part.Curves;
+            foreach (IDesignCurve crv in crvs)
+            {
+                double currentLength = crv.Shape.Length;
+                if (currentLength > maxCurveLength)
+                {
+                    maxCurveLength = currentLength;
+                    maxCurve = crv;
+                }
+            }
+
+            Frame frame = Frame.World;
+
+            if(maxCurve.Shape.Geometry.GetType() == typeof(Circle))
+            {
+                Circle circle = maxCurve.Shape.GetGeometry<Circle>();
+                frame = circle.Frame;
+            }
+           
+            
+            
+
+            foreach (DesignCurve crv in crvs)
+            {
+                if (crv.Shape.Geometry.GetType() != typeof(Circle))    
+                {
+                    crv.Transform(Matrix.CreateMapping(frame).Inverse);
+                    IDesignCurve crv2 = DesignCurve.Create(part, crv.Shape);   
+                    noCirclesCurve.Add(crv2);
+ 
+                }
+                if (crv.Shape.Geometry.GetType() == typeof(Circle))
+                {
+                    crv.Transform(Matrix.CreateMapping(frame).Inverse);
+                    double crvRadius = crv.Shape.GetGeometry<Circle>().Radius;
+                    Frame frameCircle = crv.Shape.GetGeometry<Circle>().Frame;
+                    Circle circle = Circle.Create(Frame.World, crvRadius);
+                    ITrimmedCurve trimCurve = CurveSegment.Create(circle);
+                    IDesignCurve crvCircle = DesignCurve.Create(part, trimCurve);
+                    var translationMatrix = Matrix.CreateTranslation(Vector.Create(frameCircle.Origin.X, frameCircle.Origin.Y, frameCircle.Origin.Z));
+                    crvCircle.Transform(translationMatrix);
+                    noCirclesCurve.Add(crvCircle);
+                }
+
+
+            }
+
+            foreach (DesignCurve crv in list)
+            {
+                crv.Delete();
+            }
+
+
+            Dictionary<Body, string> bodyDictionary = new Dictionary<Body, string>();
+
+            foreach (IDesignBody obj in allBodies)
+            {
+                Body shape = obj.Master.Shape.Copy();
+                string name = obj.Name;
+                bodyDictionary.Add(shape, name);
+            }
+
+            //Delete Bodies
+            foreach (IDesignBody obj in allBodies) 
+            {
+                ((IDocObject)obj.Master).Delete();
+            }
+
+            var activeProj = Window.ActiveWindow.Projection;
+            Window.ActiveWindow.SetProjection(ViewProjection.Top, true, true);
+
+            ExportData data = CommandData<ExportData>.FromString(context.Data);
+            if (data == null)
+            {
+                data = PromptForData();
+                context.Data = data.ToString();
+            }
+
+            if (string.IsNullOrEmpty(data.FileName))
+
+                return;
+
+
+            Window.ActiveWindow.Export(data.Format, data.FileName);
+
+            foreach (IDesignCurve deletecrv in noCirclesCurve)
+            {
+                deletecrv.Delete();
+            }
+
+            foreach (KeyValuePair<Body, string> entry in bodyDictionary)
+            {
+                db = DesignBody.Create(part.Master, entry.Value, entry.Key);
+                db.SetColor(null, color);
+            }
+        }
+
+        static void GatherBodies(IPart part, List<IDesignBody> allBodies)
+        {
+            allBodies.AddRange(part.Bodies);
+            foreach (IComponent inst in part.Components)
+                GatherBodies(inst.Content, allBodies);
+        }
+        static ICollection<IDesignFace> SelectedFace
+        {
+            get
+            {
+                Window window = Window.ActiveWindow;
+                if (window != null)
+                    return window.ActiveContext.GetSelection<IDesignFace>();
+                return new IDesignFace[0];
+            }
+        }
+
+        static PartType partType
+        {
+            get
+            {
+                Window window = Window.ActiveWindow;
+                if (window != null)
+                    return window.ActiveContext.ActivePart.Type;
+                return PartType.Rigid;
+            }
+        }
+
+        //  private methods
+        static ExportData PromptForData()
+        {
+            
+            WindowExportFormat format = WindowExportFormat.DisplayView;
+            string fileName = null;
+            AddIn.ExecuteWindowsFormsCode(delegate ()
+            {
+                using (SaveFileDialog dlg = new SaveFileDialog())
+                {
+                    List<WindowExportFormat> formats = new List<WindowExportFormat>();
+                    string filter = string.Empty;
+                    foreach (WindowExportFormat exportFormat in Enum.GetValues(typeof(WindowExportFormat)))
+                    {
+                        string strFilter = GetFilter(exportFormat);
+                        if (!string.IsNullOrEmpty(strFilter))
+                        {
+                            filter += strFilter + "|";
+                            formats.Add(exportFormat);
+                        }
+                    }
+                    filter = filter.TrimEnd('|');
+                    dlg.Filter = filter;
+                    if (dlg.ShowDialog(Application.MainWindow) != DialogResult.OK)
+                        return;
+                    format = formats[dlg.FilterIndex - 1];
+                    fileName = dlg.FileName;
+                }
+            });
+
+            return new ExportData(format, fileName);
+        }
+        static string GetFilter(WindowExportFormat format)
+        {
+            switch (format)
+            {
+                case WindowExportFormat.Dxf:
+                    return "AutoCAD DXF files (*.dxf)|*.dxf";
+                default:
+                    return null;
+            }
+        }
+    }
+}
