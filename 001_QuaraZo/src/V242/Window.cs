@@ -11,7 +11,7 @@ using OblaLio.Api.V242.Extensibility;
 using OblaLio.Api.V242.Geometry;
 using InnerWindow = OblaLio.Api.V22.Functionality.IWindow;
 
-using DrawingSheet = OblaLio.Api.V242.Annotation.DrawingSheet;
+using Point = System.Drawing.Point;
 
 namespace OblaLio.Api.V242
 {

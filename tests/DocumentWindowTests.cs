@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using OblaLio.Api.V242;
+using Xunit;
+
+namespace Tests
+{
+    public class DocumentWindowTests
+    {
+        [Fact]
+        public void DocumentHasMainPartPathSheetsAndWrapsEqual()
+        {
+            var document = Document.Create();
+            Assert.Equal("", document.Path);
+            Assert.NotNull(document.MainPart);
+            Assert.Contains(document.MainPart, document.Parts);
+            var sheet = DrawingSheet.Create(document, 0.297, 0.21);
+            Assert.Equal(new[] { sheet }, document.DrawingSheets);
+            Assert.Equal(document, sheet.Document);
+            Assert.True(document == Window.ActiveWindow.Document);
+            Assert.Contains(document, Window.AllWindows.Select(w => w.Document).ToList());
+        }
+
+        [Fact]
+        public void ClosingAWindowReturnsToThePreviousOneAndExportsWriteFiles()
+        {
+            var document = Document.Create();
+            var partWindow = Window.ActiveWindow;
+            var sheet = DrawingSheet.Create(document, 0.297, 0.21);
+            var sheetWindow = Window.Create(sheet);
+            Assert.Equal(sheetWindow, Window.ActiveWindow);
+            Assert.Equal(sheet, sheetWindow.Scene);
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "-sheet");
+            sheetWindow.ExportDrawingSheet(DrawingSheetWindowExportFormat.Pdf, DrawingSheetBatch.NoBatch, path);
+            Assert.Contains("NAME " + sheet.Name, File.ReadAllLines(path + ".pdf"));
+
+            sheetWindow.Close();
+            Assert.True(sheetWindow.IsDeleted);
+            Assert.Equal(partWindow, Window.ActiveWindow);
+            var other = Window.Create(document.MainPart, true);
+            Assert.Equal(document.MainPart, other.Scene);
+            other.Close();
+        }
+
+        [Fact]
+        public void DrawingSheetRefusesANonPositiveWidth()
+        {
+            var document = Document.Create();
+            Assert.Throws<ArgumentException>(() => DrawingSheet.Create(document, 0, 0.21));
+            Assert.Empty(document.DrawingSheets);
+        }
+
+        [Fact]
+        public void BoundsKeepsItsEnds()
+        {
+            var bounds = new Bounds<int>(2, 5) { End = 7 };
+            Assert.Equal(2, bounds.Start);
+            Assert.Equal(7, bounds.End);
+        }
+    }
+}
