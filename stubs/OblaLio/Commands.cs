@@ -144,6 +144,38 @@ namespace OblaLio.Api.V242
     {
         /// <summary>The application's main window, which owns the dialogs.</summary>
         public static System.Windows.Forms.IWin32Window MainWindow { get; set; }
+
+        /// <summary>Loads the add-in that a manifest names (its assembly beside the manifest and its type).</summary>
+        public static AddIn LoadAddIn(string manifestPath)
+        {
+            var entry = System.Xml.Linq.XDocument.Load(manifestPath).Descendants("AddIn").First();
+            string assemblyPath = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(manifestPath)), (string)entry.Attribute("assembly"));
+            var type = System.Reflection.Assembly.LoadFrom(assemblyPath).GetType((string)entry.Attribute("typename"), true);
+            return (AddIn)Activator.CreateInstance(type);
+        }
+
+        /// <summary>Shows an add-in's options page in a modal dialog; OK saves the page's options.</summary>
+        public static System.Windows.Forms.DialogResult ShowOptions(IOptionsPageExtensibility addIn)
+        {
+            var page = addIn.GetOptionsPage();
+            using (var form = new System.Windows.Forms.Form { Text = "Options", AutoSize = true, AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink })
+            {
+                var panel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Bottom, FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft, AutoSize = true };
+                var cancel = new System.Windows.Forms.Button { Text = "Annuler", DialogResult = System.Windows.Forms.DialogResult.Cancel };
+                var ok = new System.Windows.Forms.Button { Text = "OK", DialogResult = System.Windows.Forms.DialogResult.OK };
+                panel.Controls.AddRange(new System.Windows.Forms.Control[] { cancel, ok });
+                page.Dock = System.Windows.Forms.DockStyle.Fill;
+                form.Controls.Add(page);
+                form.Controls.Add(panel);
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                addIn.LoadOptions();
+                var result = form.ShowDialog(MainWindow);
+                if (result == System.Windows.Forms.DialogResult.OK) addIn.SaveOptions();
+                form.Controls.Remove(page);
+                return result;
+            }
+        }
     }
 }
 
@@ -226,6 +258,13 @@ namespace OblaLio.Api.V242.Extensibility
     /// <summary>An add-in that adds a page to the application's options.</summary>
     public interface IOptionsPageExtensibility
     {
-        System.Windows.Forms.UserControl GetOptionsPage();
+        /// <summary>The page that the application shows.</summary>
+        System.Windows.Forms.Control GetOptionsPage();
+
+        /// <summary>Called when the page opens.</summary>
+        void LoadOptions();
+
+        /// <summary>Called when the user accepts the page.</summary>
+        void SaveOptions();
     }
 }

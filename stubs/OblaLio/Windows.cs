@@ -398,7 +398,8 @@ namespace OblaLio.Api.V242
 
         public IDocObject Root => DocObjectGeneral.Wrap(root);
 
-        public IPart ActivePart => root as PartNode != null || root is PartOccurrence ? (IPart)DocObjectGeneral.Wrap(root) : null;
+        /// <summary>The part being edited; on a drawing sheet, its document's main part.</summary>
+        public IPart ActivePart => root is PartNode || root is PartOccurrence ? (IPart)DocObjectGeneral.Wrap(root) : Part.Wrap(window.Document.MainPart);
 
         public ICollection<IDocObject> Selection
         {

@@ -297,6 +297,12 @@ namespace OblaLio.Api.V242
 		}
 
 		
+		public void SetProjection(ViewProjection projection, bool isSmooth, bool onlyForFile)
+		{
+            InnerWrapper.SetProjection(projection, isSmooth, onlyForFile);
+		}
+
+		
 		public void SetProjection(Frame viewPlane, double viewSize)
 		{
             InnerWrapper.SetProjection(viewPlane, viewSize);

@@ -148,7 +148,7 @@ namespace OblaLio.Api.V242.Examples
                         }
 
                         Part innerPart = comp.Content.Master;
-                        Window window2 = Window.Create(comp.Content.Master, openAsSketch: true);
+                        Window window2 = Window.Create(comp.Content.Master, true);
                         string result = FinalPath + "/" + fileName;
                         ExportOptions options = ExportOptions.Create();
                         comp.Content.Master.Export(PartExportFormat.STEP, result);
@@ -170,7 +170,7 @@ namespace OblaLio.Api.V242.Examples
                             fileName = comp.Content.Master.Name;
                         }
                         Part innerPart = comp.Content.Master;
-                        Window window2 = Window.Create(comp.Content.Master, openAsSketch: true);
+                        Window window2 = Window.Create(comp.Content.Master, true);
                         string result = FinalPath + "/" + fileName;
                         ExportOptions options = ExportOptions.Create();
                         comp.Content.Master.Export(PartExportFormat.STEP, result);
@@ -207,7 +207,7 @@ namespace OblaLio.Api.V242.Examples
                                 // prop to see if it's already done
                                 CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
 
-                                Window window2 = Window.Create(part.Master, openAsSketch: true);
+                                Window window2 = Window.Create(part.Master, true);
 
                                 string fileName = "";
 
@@ -238,7 +238,7 @@ namespace OblaLio.Api.V242.Examples
                                 // prop to see if it's already done
                                 CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
 
-                                Window window2 = Window.Create(part.Master, openAsSketch: true);
+                                Window window2 = Window.Create(part.Master, true);
 
                                 string fileName = "";
 

@@ -191,7 +191,7 @@ namespace OblaLio.Api.V242.Examples
                         options.Stl.FileGranularity = StlFileGranularity.OnePerPart; // Choose one of the StlFileGranularity options
                         options.Stl.Format = StlExportFormat.Ascii; // Choose one of the StlExportFormat options
 
-                        Window.ActiveWindow.Export(WindowExportFormat.Step, pathFile + @"\" + master.Name, options);
+                        Window.ActiveWindow.Export(WindowExportFormat.Stl, namePath, options);
 
                         window2.Close();
 
@@ -221,7 +221,7 @@ namespace OblaLio.Api.V242.Examples
                 options.Stl.FileGranularity = StlFileGranularity.OnePerPart; // Choose one of the StlFileGranularity options
                 options.Stl.Format = StlExportFormat.Ascii; // Choose one of the StlExportFormat options
 
-                Window.ActiveWindow.Export(WindowExportFormat.Step, pathFile + @"\" + master.Name, options);
+                Window.ActiveWindow.Export(WindowExportFormat.Stl, pathFile + @"\" + master.Name, options);
 
             }
 

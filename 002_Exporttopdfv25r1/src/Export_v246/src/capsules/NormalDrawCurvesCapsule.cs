@@ -200,7 +200,7 @@ namespace OblaLio.Api.V242.Examples
             }
             db.SetColor(null, theColor);
 
-            Window.ActiveWindow.SetProjection(previousView, isSmooth: true, onlyForFile: true);
+            Window.ActiveWindow.SetProjection(previousView, true, true);
         }
 
 
@@ -217,7 +217,7 @@ namespace OblaLio.Api.V242.Examples
         }
         private static ExportData PromptForData()
         {
-            WindowExportFormat ExportFormat = WindowExportFormat.STL;
+            WindowExportFormat ExportFormat = WindowExportFormat.Stl;
             string fileName = null;
             AddIn.ExecuteWindowsFormsCode(() =>
             {
@@ -250,7 +250,7 @@ namespace OblaLio.Api.V242.Examples
         {
             switch (ExportFormat)
             {
-                case WindowExportFormat.DXF:
+                case WindowExportFormat.Dxf:
                     return "AutoCAD DXF files (*.dxf)|*.dxf";
             }
             return null;

@@ -74,7 +74,7 @@ namespace OblaLio.Api.V242.Examples
         private static ExportData PromptForData()
         {
 
-            WindowExportFormat Export_v25r1Format = WindowExportFormat.STL;
+            WindowExportFormat Export_v25r1Format = WindowExportFormat.Stl;
             string fileName = null;
             AddIn.ExecuteWindowsFormsCode(() =>
             {
@@ -108,7 +108,7 @@ namespace OblaLio.Api.V242.Examples
         {
             switch (Export_v25r1Format)
             {
-                case WindowExportFormat.DXF:
+                case WindowExportFormat.Dxf:
                     return "AutoCAD DXF files (*.dxf)|*.dxf";
             }
             return null;
