@@ -327,7 +327,16 @@ namespace OblaLio.Api.V242
             set => Node.Name = value;
         }
 
-        public string DisplayName => string.IsNullOrEmpty(Node.DisplayName) ? Node.Name : Node.DisplayName;
+        /// <summary>A document's main part shows its file's name once saved; other parts show their name.</summary>
+        public string DisplayName
+        {
+            get
+            {
+                var document = Node.Document;
+                bool showsFile = document != null && document.MainPart == Node && document.MainPartDisplaysFileName && document.Path != "";
+                return showsFile ? System.IO.Path.GetFileNameWithoutExtension(document.Path) : Node.Name;
+            }
+        }
 
         public PartType Type
         {

@@ -139,7 +139,11 @@ namespace OblaLio.Api.V242
 
         public Part MainPart => Part.Wrap(subject.MainPart);
 
-        public bool MainPartDisplaysFileName { get; set; }
+        public bool MainPartDisplaysFileName
+        {
+            get => subject.MainPartDisplaysFileName;
+            set => subject.MainPartDisplaysFileName = value;
+        }
 
         public CoreProperties CoreProperties => subject.CoreProperties;
 

@@ -131,6 +131,8 @@ namespace OblaLio
 
         public bool IsLocked { get; set; }
 
+        public bool MainPartDisplaysFileName { get; set; } = true;
+
         public PartNode MainPart { get; }
 
         readonly List<PartNode> parts = new List<PartNode>();
@@ -186,8 +188,6 @@ namespace OblaLio
         public override IDocument Document => Owner;
 
         public PartKind Kind { get; set; }
-
-        public string DisplayName { get; set; }
 
         public Dictionary<string, string> CustomProperties { get; } = new Dictionary<string, string>();
     }
