@@ -271,7 +271,7 @@ namespace OblaLio.Api.V242
     }
 
     /// <summary>A part: the content of a document or of a component.</summary>
-    public interface IPart : IDocObject
+    public partial interface IPart : IDocObject
     {
         new Part Master { get; }
 

@@ -78,7 +78,7 @@ namespace OblaLio
     }
 }
 
-namespace OblaLio.Modeler
+namespace OblaLio
 {
     /// <summary>A design body of a document (its master).</summary>
     public partial interface INominalBody

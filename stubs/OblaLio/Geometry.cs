@@ -51,7 +51,7 @@ namespace OblaLio.Api.V242.Geometry
     }
 
     [Serializable]
-    public struct Direction : IEquatable<Direction>
+    public partial struct Direction : IEquatable<Direction>
     {
         readonly Vector unit;
 
@@ -103,7 +103,7 @@ namespace OblaLio.Api.V242.Geometry
     }
 
     [Serializable]
-    public struct Point : IEquatable<Point>
+    public partial struct Point : IEquatable<Point>
     {
         Point(double x, double y, double z)
         {
@@ -175,7 +175,7 @@ namespace OblaLio.Api.V242.Geometry
 
     /// <summary>An affine transformation: a 3x3 linear part and a translation.</summary>
     [Serializable]
-    public struct Matrix : IEquatable<Matrix>
+    public partial struct Matrix : IEquatable<Matrix>
     {
         readonly double[] m; // row-major 3x4: [r00 r01 r02 t0 | r10 r11 r12 t1 | r20 r21 r22 t2]
 
@@ -313,7 +313,7 @@ namespace OblaLio.Api.V242.Geometry
 
     /// <summary>An axis-aligned box.</summary>
     [Serializable]
-    public struct Box
+    public partial struct Box
     {
         Box(Point min, Point max, bool isEmpty)
         {

@@ -8,7 +8,7 @@ using System.Linq;
 namespace OblaLio.Api.V242
 {
     /// <summary>Base of the API's static factories.</summary>
-    public abstract class RemoteStatic : MarshalByRefObject
+    public abstract class RemoteStatic : RemoteObject
     {
     }
 
@@ -24,23 +24,23 @@ namespace OblaLio.Api.V242
     /// <summary>Runs a call against the application's model.</summary>
     public abstract class RemoteObject : MarshalByRefObject
     {
-        public enum Access { Read, Write }
+        public enum Access { Read, Write, ImmutableValue }
 
         public enum UseThread { Any, Main }
 
-        public static T Result<T>(Access access, UseThread thread, Func<T> func)
+        public static T Result<T>(Access access, UseThread thread, GetValue<T> func)
         {
             return func();
         }
 
-        public static void Execute(Access access, UseThread thread, Action action)
+        public static void Execute(Access access, UseThread thread, Task action)
         {
             action();
         }
     }
 
     /// <summary>Argument checks of the API.</summary>
-    public static class Argument
+    public static partial class Argument
     {
         public static void ObjectIsNotNull(string argName, object value)
         {
@@ -234,7 +234,7 @@ namespace ScriptFoundation.Source
 
 namespace OblaLio.Collections
 {
-    public static class CollectionHelper
+    public static partial class CollectionHelper
     {
         public static TOutput[] ToArray<TInput, TOutput>(this ICollection<TInput> items, Converter<TInput, TOutput> converter)
         {

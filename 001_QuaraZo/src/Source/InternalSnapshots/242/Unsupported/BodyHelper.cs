@@ -45,7 +45,7 @@ namespace OblaLio.Api.V242.Unsupported
                 if (projections == null || !projections.Any())
                     return EmptyList<ITrimmedCurve>.Default;
 
-                if (!IncubatorOptions.SortProjection)
+                if (!global::OblaLio.IncubatorOptions.SortProjection)
                 {
                     foreach (var projectionPair in projections)
                     {
