@@ -17,7 +17,7 @@ namespace Tests
     {
         static readonly Lazy<AddIn> addIn = new Lazy<AddIn>(() =>
         {
-            var loaded = Application.LoadAddIn(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Export_v25r1.Manifest.xml"));
+            var loaded = OblaLio.Api.V242.Application.LoadAddIn(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Export_v25r1.Manifest.xml"));
             ((IExtensibility)loaded).Connect();
             ((ICommandExtensibility)loaded).Initialize();
             return loaded;
