@@ -267,6 +267,8 @@ namespace OblaLio.Api.V242
 
         internal static Moniker<TDocObject> GetMoniker(IEvaluation subject) { return new Moniker<TDocObject>(subject); }
 
+        internal static IEvaluation Unwrap(string argName, Moniker<TDocObject> moniker) { return moniker?.Subject; }
+
         public TDocObject Resolve(Document document) { return document.Resolve(this); }
     }
 

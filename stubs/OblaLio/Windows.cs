@@ -484,7 +484,7 @@ namespace OblaLio.Api.V242
     }
 
     /// <summary>A group of objects shown in a window.</summary>
-    public class Group
+    public partial class Group
     {
         public string Name { get; set; }
     }

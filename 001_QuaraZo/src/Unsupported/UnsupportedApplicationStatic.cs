@@ -3,7 +3,6 @@ namespace OblaLio.Api.V242.Unsupported
     using global::OblaLio.Api.V242;
     using global::OblaLio.Api.V242.Geometry;
     using global::OblaLio.Api.V242.Modeler;
-    using Lifetime;
     using System;
     using System.Collections.Generic;
     using System.Linq;

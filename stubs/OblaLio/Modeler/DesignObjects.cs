@@ -308,7 +308,7 @@ namespace OblaLio.Api.V242
         }
     }
 
-    public class DesignFaceGeneral : DocObjectGeneral, IDesignFace
+    public partial class DesignFaceGeneral : DocObjectGeneral, IDesignFace
     {
         DesignFaceGeneral(DesignFaceOccurrence subject) : base(subject)
         {

@@ -712,7 +712,7 @@ namespace OblaLio.Modeler
     }
 
     /// <summary>The modeler's operations.</summary>
-    public class ModelerKernel : IModel
+    public partial class ModelerKernel : IModel
     {
         /// <summary>Lines and circles run at a constant speed, so a length gives its parameter at once.</summary>
         public void FindCurveParamsAtLengths(ICurve curve, double start, ICollection<double> lengths, out ICollection<Pair<bool, double>> result)

@@ -85,8 +85,8 @@ namespace OblaLio.UserInterface
 {
     public partial class Session
     {
-        /// <summary>The scripting context; the modeler slice of the stand-in has no script engine.</summary>
-        public SessionCore.IScriptingContextImplementation ScriptingContext { get; }
+        /// <summary>The scripting context: its environments, recording, replay files and script engine.</summary>
+        public SessionCore.IScriptingContextImplementation ScriptingContext { get; } = new SessionCore.ScriptingContextImplementation();
     }
 
     /// <summary>Keeps a design body's appearance while the modeler rebuilds it.</summary>

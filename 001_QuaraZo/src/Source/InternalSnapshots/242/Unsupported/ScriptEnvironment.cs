@@ -5,30 +5,16 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Lifetime;
 using System.Threading.Tasks;
 using OblaLio.Api.V242.Geometry;
-using OblaLio.Api.V242.Scripting;
-using OblaLio.Api.V242.Selection;
 using OblaLio.Api.V242.Modeler;
 using OblaLio.Api.V242.Unsupported;
 using OblaLio.Commands;
 using OblaLio.Geometry;
-using OblaLio.Interfaces;
+using OblaLio.Api.V242.Extensibility;
 using OblaLio.Modeler;
 using OblaLio.Scripting;
-using OblaLio.Threading;
 using OblaLio.UserInterface;
 using OblaLio.Utility;
 using OblaLio.Collections;
-using OblaLio.Settings;
-using OblaLio.IncubatorHelper;
-using OblaLio.ScriptingFacet;
-using PartBuilder = OblaLio.Api.V242.Scripting.PartBuilder;
-using PlanarBody = OblaLio.Api.V242.Scripting.PlanarBody;
-using MapMode = OblaLio.Api.V242.Scripting.MapMode;
-using OblaLio.Api.V242.Annotation;
-using OblaLio.ElementParameters;
-using OblaLio.CommandHandlers;
-using OblaLio.Api.V242.Geometry.Primitives;
-using OblaLio.Geometry.Primitives;
 
 namespace OblaLio.Api.V242.Unsupported
 {
