@@ -61,6 +61,8 @@ namespace Example
                     return 1;
                 }
                 Console.WriteLine("Click " + command.Name + ": " + (command.Click() ? "ran" : "disabled, not run"));
+                var script = OblaLio.UserInterface.Session.Current.ScriptingContext.Engine.LastResult;
+                if (script != null) Console.WriteLine("Script engine: " + (script.HasError ? script.ErrorMessage : "script taken"));
                 foreach (var file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f))
                     Console.WriteLine("  " + file);
             }

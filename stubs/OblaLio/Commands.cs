@@ -139,6 +139,16 @@ namespace OblaLio.Api.V242
         }
     }
 
+    /// <summary>Runs script files in the application's script engine.</summary>
+    public static class PythonRunner
+    {
+        /// <summary>Hands the script file to the engine; false when the engine reports an error.</summary>
+        public static bool RunPythonFile(string path)
+        {
+            return !Session.Current.ScriptingContext.Engine.Run(path).HasError;
+        }
+    }
+
     /// <summary>The application itself, as add-ins see it.</summary>
     public static class Application
     {

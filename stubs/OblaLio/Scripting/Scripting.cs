@@ -31,8 +31,13 @@ namespace OblaLio.Scripting
         /// <summary>The scripts given so far, in their order.</summary>
         public IList<string> Scripts => scripts.ToArray();
 
+        /// <summary>The outcome of the last script given, as the application reports it.</summary>
+        public ScriptResult LastResult { get; private set; }
+
         /// <summary>Takes a script, or the path of a script file (one line ending in .py or .scscript), which is read.</summary>
-        public ScriptResult Run(string script)
+        public ScriptResult Run(string script) { return LastResult = Take(script); }
+
+        ScriptResult Take(string script)
         {
             if (string.IsNullOrWhiteSpace(script)) return new ScriptResult("The script is empty.");
             string path = script.Trim();
