@@ -17,6 +17,7 @@ namespace Tests
             Assert.Contains(document.MainPart, document.Parts);
             var sheet = DrawingSheet.Create(document, 0.297, 0.21);
             Assert.Equal(new[] { sheet }, document.DrawingSheets);
+            Assert.Equal(0.297, sheet.Width);
             Assert.Equal(document, sheet.Document);
             Assert.True(document == Window.ActiveWindow.Document);
             Assert.Contains(document, Window.AllWindows.Select(w => w.Document).ToList());
