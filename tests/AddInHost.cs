@@ -29,6 +29,7 @@ namespace Tests
         public static Command Command(string shortName)
         {
             var unused = AddIn;
+            string loaded = Settings.Default.TextBoxPathFolder; // Mono's Reset resets only the settings already loaded
             Settings.Default.Reset();
             return OblaLio.Api.V242.Command.GetCommand("Export_v25r1." + shortName);
         }

@@ -236,6 +236,7 @@ namespace OblaLio.Api.V242.Examples
             }
             
 
+            if (assemblyPart.CustomProperties.ContainsKey("expIGES")) assemblyPart.CustomProperties["expIGES"].Delete();
             foreach (IComponent comp in components)
             {  
                 if (comp.Content.Master.CustomProperties.ContainsKey("expIGES")) 

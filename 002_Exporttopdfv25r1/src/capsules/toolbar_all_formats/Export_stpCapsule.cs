@@ -265,6 +265,7 @@ namespace OblaLio.Api.V242.Examples
                 }
 
                 // remove properties
+                if (mainPart.CustomProperties.ContainsKey("expSTEP")) mainPart.CustomProperties["expSTEP"].Delete();
                 foreach (var comp in descComp)
                 {
                     if (comp.Content.Master.CustomProperties.ContainsKey("expSTEP"))
