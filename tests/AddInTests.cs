@@ -57,6 +57,21 @@ namespace Tests
         }
 
         [Fact]
+        public void NormalDrawCurvesIsEnabledWithExactlyOneFaceSelected()
+        {
+            var command = AddInHost.Command("NormalDrawCurves");
+            var document = Document.Create();
+            var faces = DesignBody.Create(document.MainPart, "Plaque", Example.SampleDocument.Box(0.1, 0.05, 0.01)).Faces.ToArray();
+            var context = Window.ActiveWindow.ActiveContext;
+            context.Selection = new IDocObject[] { faces[0] };
+            command.Update();
+            Assert.True(command.IsEnabled);
+            context.Selection = new IDocObject[] { faces[0], faces[1] };
+            command.Update();
+            Assert.False(command.IsEnabled);
+        }
+
+        [Fact]
         public void NormalDrawCurvesSheetIsEnabledOnlyOnAnUnfoldedPart()
         {
             var command = AddInHost.Command("NormalDrawCurvesSheet");
