@@ -29,7 +29,9 @@ namespace Tests
         public static Command Command(string shortName)
         {
             var unused = AddIn;
-            Settings.Default.Reset();
+            // Reset() reloads what an earlier Save() persisted under Mono: set each default instead.
+            foreach (System.Configuration.SettingsProperty property in Settings.Default.Properties)
+                Settings.Default[property.Name] = System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString((string)property.DefaultValue);
             return OblaLio.Api.V242.Command.GetCommand("Export_v25r1." + shortName);
         }
 
@@ -42,7 +44,7 @@ namespace Tests
 
         /// <summary>
         /// Runs the action; each modal box it shows is read ("caption: text") and answered by clicking
-        /// the button that answer names (or by closing it).
+        /// the button that answer names (or by closing it); a null answer leaves the box open for now.
         /// </summary>
         public static List<string> Answering(Func<Form, string> answer, Action action)
         {
@@ -53,8 +55,9 @@ namespace Tests
                 foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                 {
                     var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
-                    seen.Add(form.Text + ": " + text);
                     string buttonText = answer(form);
+                    if (buttonText == null) continue;
+                    seen.Add(form.Text + ": " + text);
                     var button = AllControls(form).OfType<Button>().FirstOrDefault(b => b.Text == buttonText);
                     if (button != null) button.PerformClick();
                     else form.Close();

@@ -158,9 +158,9 @@ namespace OblaLio.Api.V242
         public static System.Windows.Forms.DialogResult ShowOptions(IOptionsPageExtensibility addIn)
         {
             var page = addIn.GetOptionsPage();
-            using (var form = new System.Windows.Forms.Form { Text = "Options", AutoSize = true, AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink })
+            using (var form = new System.Windows.Forms.Form { Text = "Options", ClientSize = new Size(page.Width, page.Height + 36) })
             {
-                var panel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Bottom, FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft, AutoSize = true };
+                var panel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Bottom, FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft, Height = 36 };
                 var cancel = new System.Windows.Forms.Button { Text = "Annuler", DialogResult = System.Windows.Forms.DialogResult.Cancel };
                 var ok = new System.Windows.Forms.Button { Text = "OK", DialogResult = System.Windows.Forms.DialogResult.OK };
                 panel.Controls.AddRange(new System.Windows.Forms.Control[] { cancel, ok });

@@ -167,12 +167,8 @@ namespace OblaLio.Api.V242.Examples
                 context.Data = data.ToString();
             }
 
-            if (string.IsNullOrEmpty(data.FileName))
-
-                return;
-
-
-            Window.ActiveWindow.Export(data.Format, data.FileName);
+            if (!string.IsNullOrEmpty(data.FileName))
+                Window.ActiveWindow.Export(data.Format, data.FileName);
 
             foreach (IDesignCurve deletecrv in noCirclesCurve)
             {
