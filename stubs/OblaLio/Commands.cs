@@ -53,8 +53,6 @@ namespace OblaLio.Api.V242
             return command;
         }
 
-        public static ICollection<Command> AllCommands => commands.Values.ToArray();
-
         /// <summary>Refreshes the command's state.</summary>
         public void Update() { Updating?.Invoke(this, EventArgs.Empty); }
 
@@ -205,10 +203,6 @@ namespace OblaLio.Api.V242.Extensibility
             this.text = text;
             this.image = image;
             this.hint = hint;
-        }
-
-        protected CommandCapsule(string name, string text) : this(name, text, null, null)
-        {
         }
 
         public Command Command { get; private set; }

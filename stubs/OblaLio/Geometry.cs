@@ -188,8 +188,6 @@ namespace OblaLio.Api.V242.Geometry
 
         public static Matrix Identity => new Matrix(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0 });
 
-        public bool IsIdentity => Equals(Identity);
-
         public Vector Translation => Vector.Create(this[0, 3], this[1, 3], this[2, 3]);
 
         public double Scale => Math.Pow(Math.Abs(Determinant), 1.0 / 3.0);
@@ -208,11 +206,6 @@ namespace OblaLio.Api.V242.Geometry
         public static Matrix CreateTranslation(Vector translation)
         {
             return CreateRows(Vector.Create(1, 0, 0), Vector.Create(0, 1, 0), Vector.Create(0, 0, 1), translation);
-        }
-
-        public static Matrix CreateScale(double scale)
-        {
-            return CreateRows(Vector.Create(scale, 0, 0), Vector.Create(0, scale, 0), Vector.Create(0, 0, scale), Vector.Zero);
         }
 
         /// <summary>Maps the world frame onto the given frame.</summary>
@@ -328,15 +321,6 @@ namespace OblaLio.Api.V242.Geometry
 
         public static Box Empty => new Box(Point.Origin, Point.Origin, true);
 
-        public Point Center => MinCorner + (MaxCorner - MinCorner) / 2;
-
-        public Vector Size => MaxCorner - MinCorner;
-
-        public static Box Create(Point a, Point b)
-        {
-            return Create(new[] { a, b });
-        }
-
         public static Box Create(IEnumerable<Point> points)
         {
             var list = points.ToList();
@@ -344,13 +328,6 @@ namespace OblaLio.Api.V242.Geometry
             return new Box(
                 Point.Create(list.Min(p => p.X), list.Min(p => p.Y), list.Min(p => p.Z)),
                 Point.Create(list.Max(p => p.X), list.Max(p => p.Y), list.Max(p => p.Z)), false);
-        }
-
-        public bool Contains(Point p)
-        {
-            return !IsEmpty && p.X >= MinCorner.X - Accuracy.LinearResolution && p.X <= MaxCorner.X + Accuracy.LinearResolution
-                && p.Y >= MinCorner.Y - Accuracy.LinearResolution && p.Y <= MaxCorner.Y + Accuracy.LinearResolution
-                && p.Z >= MinCorner.Z - Accuracy.LinearResolution && p.Z <= MaxCorner.Z + Accuracy.LinearResolution;
         }
 
         public static Box operator |(Box a, Box b)

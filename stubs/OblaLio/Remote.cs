@@ -57,16 +57,6 @@ namespace OblaLio.Api.V242
             if (!(value > 0)) throw new ArgumentException("The length must be positive.", argName);
         }
 
-        public static void ValueIsPositive(string argName, double value)
-        {
-            if (!(value > 0)) throw new ArgumentException("The value must be positive.", argName);
-        }
-
-        public static void CollectionIsNotNullOrEmpty<T>(string argName, ICollection<T> values)
-        {
-            if (values == null) throw new ArgumentNullException(argName);
-            if (values.Count == 0) throw new ArgumentException("The collection must not be empty.", argName);
-        }
     }
 
     public delegate void CancelHandler<TEventArgs>(object sender, TEventArgs e, ref bool cancel);

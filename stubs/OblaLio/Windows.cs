@@ -396,8 +396,6 @@ namespace OblaLio.Api.V242
 
         public Window Window => Window.Wrap(window);
 
-        public IDocObject Root => DocObjectGeneral.Wrap(root);
-
         /// <summary>The part being edited; on a drawing sheet, its document's main part.</summary>
         public IPart ActivePart => root is PartNode || root is PartOccurrence ? (IPart)DocObjectGeneral.Wrap(root) : Part.Wrap(window.Document.MainPart);
 
@@ -411,8 +409,6 @@ namespace OblaLio.Api.V242
                 window.RaiseSelectionChanged();
             }
         }
-
-        public IDocObject SingleSelection => window.Selection.Count == 1 ? DocObjectGeneral.Wrap(window.Selection[0]) : null;
 
         public ICollection<T> GetSelection<T>() where T : class, IDocObject { return Selection.OfType<T>().ToArray(); }
     }
