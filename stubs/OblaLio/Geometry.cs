@@ -348,7 +348,5 @@ namespace OblaLio.Api.V242.Geometry
         {
             return Math.Abs(a.X - b.X) <= LinearResolution && Math.Abs(a.Y - b.Y) <= LinearResolution && Math.Abs(a.Z - b.Z) <= LinearResolution;
         }
-
-        public static bool EqualLengths(double a, double b) { return Math.Abs(a - b) <= LinearResolution; }
     }
 }

@@ -73,7 +73,7 @@ namespace OblaLio.Geometry
     public static class Accuracy
     {
         public const double LengthAccuracy = 1e-6;
-        public const double AngularResolution = 1e-9;
+        public const double AngularResolution = Api.V242.Geometry.Accuracy.AngularResolution;
     }
 
     public static class AngleHelper
