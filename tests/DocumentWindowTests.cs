@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using OblaLio.Api.V242;
@@ -21,6 +22,25 @@ namespace Tests
             Assert.Equal(document, sheet.Document);
             Assert.True(document == Window.ActiveWindow.Document);
             Assert.Contains(document, Window.AllWindows.Select(w => w.Document).ToList());
+
+            var events = new List<string>();
+            EventHandler<SaveDocumentEventArgs> saving = (sender, e) => events.Add("saving " + e.Path + " " + File.Exists(e.Path) + " " + (e.Subject == document));
+            EventHandler<SaveDocumentEventArgs> saved = (sender, e) => events.Add("saved " + e.Path + " " + File.Exists(e.Path));
+            EventHandler<PropertiesChangedEventArgs> properties = (sender, e) => events.Add("property " + string.Join(",", e.Names));
+            Document.DocumentSaving += saving;
+            Document.DocumentSaved += saved;
+            Document.CustomPropertiesChanged += properties;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".scdoc");
+            document.SaveAs(path);
+            document.Save();
+            document.CustomProperties["Client"] = "Obla";
+            document.CustomProperties.Remove("Client");
+            document.CustomProperties.Remove("Client");
+            Document.DocumentSaving -= saving;
+            Document.DocumentSaved -= saved;
+            Document.CustomPropertiesChanged -= properties;
+            document.Save();
+            Assert.Equal(new[] { "saving " + path + " False True", "saved " + path + " True", "saving " + path + " True True", "saved " + path + " True", "property Client", "property Client" }, events);
         }
 
         [Fact]

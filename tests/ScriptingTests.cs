@@ -56,6 +56,19 @@ namespace Tests
             again.LoadBlocks(blocks);
             var block = Assert.IsType<ManualScripter>(Assert.Single(again.Blocks));
             Assert.Equal(("Fill", "Fill.Execute()", "fill.png"), (block.Name, block.Script, block.FeatureTrackImage));
+
+            var ran = new List<string>();
+            var deferred = Command.Create("Deferred" + Guid.NewGuid());
+            var other = Command.Create("Other" + Guid.NewGuid());
+            deferred.Executing += (sender, e) => ran.Add(deferred.Name);
+            other.Executing += (sender, e) => ran.Add(other.Name);
+            again.SetDeferredMode(new[] { deferred.Name }, () => "Deferred.Execute()");
+            deferred.Execute();
+            other.Execute();
+            again.SetDeferredMode(null, null);
+            other.Execute();
+            Assert.Equal(new[] { other.Name }, ran);
+            Assert.Equal(new[] { "Fill.Execute()", "Deferred.Execute()", other.Name }, again.Blocks.Cast<Scripter>().Select(b => b.Script));
             again.Close();
         }
 
@@ -127,6 +140,20 @@ namespace Tests
             options.Apply(applied);
             var back = new ImportOptions(applied);
             Assert.Equal((true, ImportCompleteness.Structure, true, 0.001), (back.UseMatchingDocuments, back.Completeness, back.ImportCurves, back.StitchTolerance));
+
+            var changed = new List<string>();
+            EventHandler<EventArgs> hidden = (sender, e) => changed.Add("hidden"), improve = (sender, e) => changed.Add("improve"), heal = (sender, e) => changed.Add("heal");
+            ImportOptions.ImportHiddenComponentsAndGeometryChanged += hidden;
+            ImportOptions.ImproveImportedDataChanged += improve;
+            ImportOptions.HealBodiesChanged += heal;
+            var application = new UnsupportedApplicationStatic();
+            application.SetImportHiddenComponentsAndGeometryOption(!ImportOptions.Create().ImportHiddenComponentsAndGeometry);
+            application.SetImproveImportedDataOption(!ImportOptions.Create().ImproveImportedData);
+            application.SetHealBodiesOption(!ImportOptions.Create().HealBodies);
+            ImportOptions.ImportHiddenComponentsAndGeometryChanged -= hidden;
+            ImportOptions.ImproveImportedDataChanged -= improve;
+            ImportOptions.HealBodiesChanged -= heal;
+            Assert.Equal(new[] { "hidden", "improve", "heal" }, changed);
         }
 
         [Fact]

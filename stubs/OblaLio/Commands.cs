@@ -56,9 +56,10 @@ namespace OblaLio.Api.V242
         /// <summary>Refreshes the command's state.</summary>
         public void Update() { Updating?.Invoke(this, EventArgs.Empty); }
 
-        /// <summary>Runs the command, with recorded data when a replay gives it.</summary>
+        /// <summary>Runs the command, with recorded data when a replay gives it; a feature track in deferred mode may take it instead.</summary>
         public void Execute(ExecutionContext context)
         {
+            if (Session.Current.ScriptingContext.FeatureTrackEnvironment?.DeferCommand?.Invoke(Name) == true) return;
             Executing?.Invoke(this, new CommandExecutingEventArgs(context ?? new ExecutionContext(), Rectangle.Empty));
         }
 

@@ -147,7 +147,7 @@ namespace OblaLio.Api.V242
 
         public CoreProperties CoreProperties => subject.CoreProperties;
 
-        public CustomPropertyDictionary CustomProperties => new CustomPropertyDictionary(subject.CustomProperties);
+        public CustomPropertyDictionary CustomProperties => new CustomPropertyDictionary(subject);
 
         public ImportData ImportData => subject.ImportData;
 
@@ -175,6 +175,13 @@ namespace OblaLio.Api.V242
         readonly EventSource<SubjectEventArgs<Document>> documentClosed = new EventSource<SubjectEventArgs<Document>>();
         readonly EventSource<DocumentChangedEventArgs> documentChanged = new EventSource<DocumentChangedEventArgs>();
         readonly EventSource<PropertiesChangedEventArgs> customPropertiesChanged = new EventSource<PropertiesChangedEventArgs>();
+
+        DocumentStatic()
+        {
+            IDocument.Saving += (subject, path) => documentSaving.Raise(this, new SaveDocumentEventArgs(Document.Wrap(subject), path));
+            IDocument.Saved += (subject, path) => documentSaved.Raise(this, new SaveDocumentEventArgs(Document.Wrap(subject), path));
+            IDocument.CustomPropertyChanged += (subject, name) => customPropertiesChanged.Raise(this, new PropertiesChangedEventArgs(new[] { name }));
+        }
 
         /// <summary>Creates a document and opens a window on its main part, which becomes active.</summary>
         public Document Create()
@@ -366,11 +373,13 @@ namespace OblaLio.Api.V242
     /// <summary>The custom property values of a document, by name.</summary>
     public class CustomPropertyDictionary
     {
+        readonly IDocument document;
         readonly Dictionary<string, string> values;
 
-        internal CustomPropertyDictionary(Dictionary<string, string> values)
+        internal CustomPropertyDictionary(IDocument document)
         {
-            this.values = values;
+            this.document = document;
+            values = document.CustomProperties;
         }
 
         public int Count => values.Count;
@@ -380,10 +389,19 @@ namespace OblaLio.Api.V242
         public string this[string name]
         {
             get => values[name];
-            set => values[name] = value;
+            set
+            {
+                values[name] = value;
+                document.OnCustomPropertyChanged(name);
+            }
         }
 
-        public bool Remove(string name) { return values.Remove(name); }
+        public bool Remove(string name)
+        {
+            if (!values.Remove(name)) return false;
+            document.OnCustomPropertyChanged(name);
+            return true;
+        }
     }
 
     /// <summary>Where a document was imported from.</summary>

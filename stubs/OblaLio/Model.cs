@@ -170,12 +170,22 @@ namespace OblaLio
             return found;
         }
 
+        /// <summary>Raised before the document is written to a path, and after.</summary>
+        public static event Action<IDocument, string> Saving, Saved;
+
+        /// <summary>Raised when a custom property of the document is set or removed, with its name.</summary>
+        public static event Action<IDocument, string> CustomPropertyChanged;
+
+        internal void OnCustomPropertyChanged(string name) { CustomPropertyChanged?.Invoke(this, name); }
+
         /// <summary>Writes the document to the path (a plain list of its parts and sheets).</summary>
         public void Save(string path)
         {
+            Saving?.Invoke(this, path);
             System.IO.File.WriteAllLines(path, Parts.Select(p => "PART " + p.Name).Concat(Sheets.Select(s => "SHEET " + s.Name)));
             Path = path;
             IsModified = false;
+            Saved?.Invoke(this, path);
         }
     }
 

@@ -78,7 +78,8 @@ namespace OblaLio
             LightWeight = new LightWeightFileSettings(store, prefix + "LightWeight.");
             FeatherWeight = new FeatherWeightFileSettings(store, prefix + "FeatherWeight.");
             ImportProcessing = new ImportProcessingFileSettings(store, prefix + "ImportProcessing.");
-            ComponentSettings = new ComponentFileSettings(store, prefix + "ComponentSettings.");
+            // The component settings' one value, the hidden import, is named as an import processing setting.
+            ComponentSettings = new ComponentFileSettings(store, prefix + "ImportProcessing.");
             Catia = new CatiaFileSettings(store, prefix + "Catia.");
         }
 
@@ -123,7 +124,8 @@ namespace OblaLio
 
         public bool CleanAndSimplifyGeometry { get => Get<bool>(); set => Set(value); }
 
-        public bool ImproveImportedBodies { get => Get(true); set => Set(value); }
+        /// <summary>Changes under both names that the API listens for.</summary>
+        public bool ImproveImportedBodies { get => Get(true); set { Set(value); Set(value, "ImproveImportedData"); } }
 
         public bool StitchNearbySurfacesTogether { get => Get<bool>(); set => Set(value); }
 
@@ -141,7 +143,7 @@ namespace OblaLio
 
         public bool ImportCoordinateSystems { get => Get<bool>(); set => Set(value); }
 
-        public int BodyHealingLevel { get => Get<int>(); set => Set(value); }
+        public int BodyHealingLevel { get => Get<int>(name: "BodyHealing"); set => Set(value, "BodyHealing"); }
     }
 
     public class ComponentFileSettings : SettingsGroup
@@ -150,7 +152,7 @@ namespace OblaLio
         {
         }
 
-        public bool AllowHiddenImport { get => Get<bool>(); set => Set(value); }
+        public bool AllowHiddenImport { get => Get<bool>(name: "ImportHiddenComponentsAndGeometry"); set => Set(value, "ImportHiddenComponentsAndGeometry"); }
     }
 
     public class CatiaFileSettings : SettingsGroup

@@ -97,6 +97,9 @@ namespace OblaLio.Scripting
         public bool MultiMode { get; }
 
         public FeatureTrackManager FeatureTrackManager { get; } = new FeatureTrackManager();
+
+        /// <summary>In deferred mode: takes the named command in place of running it, and tells whether it did.</summary>
+        public Func<string, bool> DeferCommand { get; set; }
     }
 
     /// <summary>The recorded blocks of a feature track.</summary>
@@ -459,6 +462,13 @@ namespace OblaLio.Api.V242.Unsupported
         public void SetDeferredMode(ICollection<string> allowedCommands, Func<string> scriptGenerator, bool fromAPI)
         {
             deferredScript = scriptGenerator;
+            var featureTrack = Context.FeatureTrackEnvironment;
+            if (featureTrack != null) featureTrack.DeferCommand = name =>
+            {
+                if (allowedCommands != null && !allowedCommands.Contains(name)) return false;
+                AppendDeferredCommand(name);
+                return true;
+            };
         }
 
         /// <summary>Records the deferred command as a block: the generated script, or the command's name.</summary>
