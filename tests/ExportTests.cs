@@ -108,6 +108,9 @@ namespace Tests
             Assert.Equal(new[] { "STEP", "NAME Plaque", "BODY Tôle" }, File.ReadAllLines(Path.Combine(folder, "Plaque.stp")));
             Assert.Equal(new[] { "STEP", "NAME Assemblage", "BODY Axe", "BODY Tôle", "BODY Socle" }, File.ReadAllLines(Path.Combine(folder, "Assemblage.stp")));
             Assert.False(Marked(doc, "expSTEP"));
+            // an export that fails partway leaves no mark behind
+            Assert.ThrowsAny<IOException>(() => Run("export_stp", "radioButtonFilePath=False radioButtonChooseFolder=True TextBoxPathFolder=" + Path.Combine(folder, "missing")));
+            Assert.False(Marked(doc, "expSTEP"));
         }
 
         [Fact]
@@ -159,14 +162,17 @@ namespace Tests
         [InlineData("export_pdf", "checkBoxDispalyName=True checkBoxAddAssemblyName=True checkBoxReplaceFeuilleNameByComp=True",
             "A-001-Assemblage-F1.pdf A-001-Plaque-F1.pdf A-001-S-100-Support-F1.pdf")]
         [InlineData("export_pdf", "checkBoxAddAssemblyName=True checkBoxAddFeuilleFileNumber=True radioButtonTous=True",
-            "Assemblage-Assemblage-F1-Feuille1.pdf Assemblage-Plaque-F1-Feuille2.pdf Assemblage-Plaque-F1-Feuille3.pdf Assemblage-Support-Feuille4.pdf")]
+            "Assemblage-Assemblage-F1-Feuille1.pdf Assemblage-Plaque-F1-Feuille2.pdf Assemblage-Plaque-F1-Feuille3.pdf Assemblage-Plaque-F1-Feuille4.pdf Assemblage-Support-Feuille5.pdf")]
         [InlineData("export_dxf", "checkBoxDispalyName=True checkBoxAddAssemblyName=True checkBoxReplaceFeuilleNameByComp=True",
             "A-001-Assemblage-F1.dxf A-001-Plaque-F1.dxf S-100-Support-F1.dxf")]
         [InlineData("export_dxf", "checkBoxAddFeuilleFileNumber=True radioButtonDoublons=True",
-            "Assemblage-F1.dxf Plaque-F1.dxf Plaque-F1-Feuille2.dxf Support-F1.dxf")]
+            "Assemblage-F1.dxf Plaque-F1.dxf Plaque-F1-Feuille2.dxf Plaque-F1-Feuille3.dxf Support-F1.dxf")]
+        [InlineData("export_pdf", "checkBoxAddFeuilleFileNumber=True radioButtonDoublons=True",
+            "Assemblage-F1.pdf Plaque-F1.pdf Plaque-F1-Feuille2.pdf Plaque-F1-Feuille3.pdf Support.pdf")]
         public void SheetFilesAreNamedAfterTheOptions(string command, string settings, string expected)
         {
             var doc = Sample(out string folder);
+            AddSheet(doc, "Plaque-F1", doc.Parts.First(p => p.Name == "Plaque"));
             AddSheet(doc, "Plaque-F1", doc.Parts.First(p => p.Name == "Plaque"));
             Run(command, settings);
             Assert.Equal(Sorted(expected), Files(folder));
@@ -228,6 +234,19 @@ namespace Tests
         }
 
         [Theory]
+        [InlineData("export_pdf")]
+        [InlineData("export_dxf")]
+        [InlineData("export_stp")]
+        [InlineData("export_iges")]
+        [InlineData("ExportSTLcomponent")]
+        [InlineData("test_script")]
+        public void ALicensedCommandRunWithNoDocumentOpenDoesNothing(string command)
+        {
+            foreach (var window in Window.AllWindows) window.Close();
+            Assert.Empty(AddInHost.Answering("OK", () => AddInHost.Command(command).Execute()));
+        }
+
+        [Theory]
         [InlineData("export_iges")]
         [InlineData("ExportSTLcomponent")]
         public void ASelectionThatIsNotAComponentGivesItsMessage(string command)
@@ -286,6 +305,9 @@ namespace Tests
             Assert.Empty(Run("export_iges", ""));
             Assert.Equal("Assemblage.igs Plaque.igs", Files(folder));
             Assert.False(Marked(doc, "expIGES"));
+            // an export that fails partway leaves no mark behind
+            Assert.ThrowsAny<IOException>(() => Run("export_iges", "radioButtonFilePath=False radioButtonChooseFolder=True TextBoxPathFolder=" + Path.Combine(folder, "missing")));
+            Assert.False(Marked(doc, "expIGES"));
         }
 
         [Fact]
@@ -293,7 +315,8 @@ namespace Tests
         {
             var doc = Sample(out string folder);
             var face = Comp(doc, "Support").Content.Bodies.First().Faces.First();
-            Assert.Empty(Run("export_stp", "Export_AsmSTEP=True", face));
+            var mainPartFace = doc.MainPart.Bodies.First().Faces.First();
+            Assert.Empty(Run("export_stp", "Export_AsmSTEP=True", face, mainPartFace));
             Assert.Equal("Assemblage.stp Support.stp", Files(folder));
         }
     }

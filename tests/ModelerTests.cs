@@ -79,6 +79,9 @@ namespace Tests
             Assert.True(BodyMethods.OffsetBodyFaces(body, null, 0.1, out var error));
             Assert.Equal(OffsetErrorInfo.ErrorType.NoError, error.Error);
             Assert.Equal(6, body.Faces.Count);
+            // with no plane given, the projection distance is measured from the curves
+            var above = new ITrimmedCurve[] { CurveSegment.Create(P(0.2, 0.2, 2), P(0.8, 0.2, 2)), CurveSegment.Create(P(0.8, 0.2, 2), P(0.8, 0.8, 2)) };
+            Assert.Empty(BodyMethods.ProjectPlanarLines(body.Faces, above, -Direction.DirZ));
         }
 
         [Fact]
@@ -149,6 +152,8 @@ namespace Tests
             Assert.Same(body, outcome.ResultBody);
             Assert.True(outcome.HasWarnings);
             Assert.Equal("fold", outcome.Notes);
+            Assert.True(SweepOutcome.Wrap(new Sc.SweepOutcome(Body.Unwrap("body", body), null)).Success);
+            Assert.False(SweepOutcome.Wrap(new Sc.SweepOutcome(null, new Sc.FailureInfo())).Success);
             Assert.True(BodyMethods.SweepChain(Rectangle(1, 1), new[] { CurveSegment.Create(P(0, 0), P(0, 0, 1)) }, SweepOptions.Create()).Success);
         }
 
@@ -176,7 +181,9 @@ namespace Tests
             Assert.Equal("hole", tag);
             var designFace = DesignBox(Document.Create().MainPart).Shape.Faces.First();
             Assert.Throws<ArgumentException>(() => FaceMethods.SetTagAttribute(designFace, "x"));
-            Assert.True(FaceMethods.CleanTagAttribute(designFace));
+            Assert.False(FaceMethods.CleanTagAttribute(designFace));
+            Assert.True(FaceMethods.CleanTagAttribute(side));
+            Assert.False(FaceMethods.GetTagAttribute(side, ref tag));
         }
 
         [Fact]

@@ -94,16 +94,26 @@ namespace Tests
             cylinder.Transform(Matrix.CreateTranslation(Vector.Create(0.3, 0.2, 0.1)));
             var body = DesignBody.Create(document.MainPart, "Axe", cylinder);
             body.SetColor(null, Color.Orange);
+            var sketch = DesignCurve.Create(document.MainPart, CurveSegment.Create(Point.Create(0, 0, 0), Point.Create(0.01, 0, 0)));
             Select(body.Faces.First(f => f.Edges.Count == 1 && f.Edges.Single().Shape.StartPoint.Z > 0.12));
             string path = Path.Combine(AddInHost.NewFolder(), "axe.dxf");
 
             var seen = AddInHost.Answering("Cancel", () => command.Execute(new ExecutionContext(new ExportData(WindowExportFormat.Dxf, path).ToString())));
 
             Assert.Empty(seen);
-            Assert.Equal(new[] { "CIRCLE 0,0,0 r0.02" }, ReadDxf(path));
+            // the part's own curve is exported where it is, and stays there
+            Assert.Equal(new[] { "CIRCLE 0,0,0 r0.02", "LINE 0,0,0 0.01,0,0" }, ReadDxf(path));
             var rebuilt = document.MainPart.Bodies.Single();
             Assert.Equal(("Axe", (Color?)Color.Orange, 3), (rebuilt.Name, rebuilt.GetColor(null), rebuilt.Faces.Count));
-            Assert.Empty(document.MainPart.Curves);
+            Assert.Equal(new[] { sketch }, document.MainPart.Curves);
+            Assert.Equal(Point.Create(0.01, 0, 0), sketch.Shape.EndPoint);
+
+            // an export that fails still rebuilds the body
+            Select(rebuilt.Faces.First());
+            string missing = Path.Combine(AddInHost.NewFolder(), "missing", "axe.dxf");
+            Assert.ThrowsAny<IOException>(() => command.Execute(new ExecutionContext(new ExportData(WindowExportFormat.Dxf, missing).ToString())));
+            Assert.Equal(("Axe", (Color?)Color.Orange), (document.MainPart.Bodies.Single().Name, document.MainPart.Bodies.Single().GetColor(null)));
+            Assert.Equal(new[] { sketch }, document.MainPart.Curves);
         }
 
         static Document Unfolded(params (string Name, Body Shape)[] componentBodies)
@@ -118,23 +128,26 @@ namespace Tests
         }
 
         [Fact]
-        public void NormalDrawCurvesSheetWritesTheLargestFaceOfAllBodiesAndRebuildsThemInThePart()
+        public void NormalDrawCurvesSheetWritesTheLargestFaceOfAllBodiesAndRebuildsThemInTheirParts()
         {
             var command = AddInHost.Command("NormalDrawCurvesSheet");
             var document = Unfolded(("Tôle", SampleDocument.Plate(0.2, 0.1, 0.002, 0.015)));
+            var flange = document.Parts.Single(p => p.Name == "Flan");
+            flange.Bodies.Single().SetColor(null, Color.SteelBlue);
+            // the part's own circle is longer than the outline's sides, but does not set the outline's frame
+            var sketch = DesignCurve.Create(document.MainPart, CurveSegment.Create(Circle.Create(Frame.Create(Point.Create(0.5, 0.5, 0), Direction.DirZ), 0.05)));
             string path = Path.Combine(AddInHost.NewFolder(), "deplie.dxf");
 
             command.Execute(new ExecutionContext(new ExportData(WindowExportFormat.Dxf, path).ToString()));
 
-            Assert.Equal(PlateOutline, ReadDxf(path));
-            Assert.Equal(new[] { "Patte", "Tôle" }, document.MainPart.Bodies.Select(b => b.Name).OrderBy(n => n));
-            Assert.All(document.MainPart.Bodies, b => Assert.Equal(Color.FromArgb(255, 159, 143, 175), b.GetColor(null)));
-            Assert.Empty(document.Parts.Single(p => p.Name == "Flan").Bodies);
-            Assert.Empty(document.MainPart.Curves);
+            Assert.Equal(PlateOutline.Append("CIRCLE 0.5,0.5,0 r0.05").OrderBy(s => s, StringComparer.Ordinal), ReadDxf(path));
+            Assert.Equal(("Patte", (Color?)null), (document.MainPart.Bodies.Single().Name, document.MainPart.Bodies.Single().GetColor(null)));
+            Assert.Equal(("Tôle", (Color?)Color.SteelBlue), (flange.Bodies.Single().Name, flange.Bodies.Single().GetColor(null)));
+            Assert.Equal(new[] { sketch }, document.MainPart.Curves);
         }
 
         [Fact]
-        public void ACancelledSheetOutlineKeepsTheBodiesAndLeavesNoCurves()
+        public void ACancelledOrFailedSheetOutlineKeepsTheBodiesAndLeavesNoCurves()
         {
             var command = AddInHost.Command("NormalDrawCurvesSheet");
             var document = Unfolded();
@@ -142,6 +155,11 @@ namespace Tests
             var seen = AddInHost.Answering("Cancel", () => command.Execute());
 
             Assert.Equal(new[] { "Save As: " }, seen);
+            Assert.Equal("Patte", document.MainPart.Bodies.Single().Name);
+            Assert.Empty(document.MainPart.Curves);
+
+            string missing = Path.Combine(AddInHost.NewFolder(), "missing", "deplie.dxf");
+            Assert.ThrowsAny<IOException>(() => command.Execute(new ExecutionContext(new ExportData(WindowExportFormat.Dxf, missing).ToString())));
             Assert.Equal("Patte", document.MainPart.Bodies.Single().Name);
             Assert.Empty(document.MainPart.Curves);
         }

@@ -15,7 +15,8 @@ namespace Tests
         {
             var command = AddInHost.Command("part_dxf_pdf_step");
             Document.Create();
-            string path = Path.GetFullPath("C:/temp/part_dxf_pdf_step.scscript");
+            // the script is read beside the add-in, not from a shared temp folder
+            string path = Path.Combine(Path.GetDirectoryName(typeof(OblaLio.Api.V242.Examples.ExportData).Assembly.Location), "part_dxf_pdf_step.scscript");
             if (File.Exists(path)) File.Delete(path);
             command.Execute();
             Assert.True(Engine.LastResult.HasError);

@@ -76,10 +76,12 @@ namespace OblaLio.Api.V242.Unsupported
             }
 
             // FIND the maximum distance from any corner of the supportBodyBoundingBox to the plane
+            // (with no plane, the curves' own plane is used: measure from a point of the curves)
+            Point origin = plane != null ? plane.Frame.Origin : trimmedCurves.First().StartPoint;
             double distance = 0.0;
             foreach (Point p in supportBodyBoundingBox.Corners)
             {
-                double delta = (plane.Frame.Origin - p).Magnitude;
+                double delta = (origin - p).Magnitude;
                 if (delta > distance)
                 {
                     distance = delta;
@@ -1370,30 +1372,33 @@ namespace OblaLio.Api.V242.Unsupported
                 foreach (OblaLio.Api.V242.Modeler.CheckMessage defect in defects)
                 {
                     var entities = new List<ITopology>();
+                    INominalBody nominalBody = null;
                     foreach (Topology entity in defect.ModelerEntities)
                     {
                         Body entityBody = entity as Body;
-                        INominalBody nominalBody = entityBody != null
+                        nominalBody ??= entityBody != null
                             ? NominalBody.GetNominalBody(entityBody.Subject)
                             : NominalBody.GetNominalBody(entity.Body.Subject);
 
                         entities.Add(Topology.Unwrap("entity", entity));
-                        var message = new CheckMessage(entities, CheckMessageTypeHelper.GetInternal(defect.Type),
-                            CheckMessageTypeHelper.GetInternal(defect.MessageId), defect.ModelerMessage);
-                        message.ScalarValue = defect.ScalarValue;
-                        if (nominalBody != null)
+                    }
+                    // one message a defect, with all its entities; none for a defect without entities
+                    if (entities.Count == 0) continue;
+                    var message = new CheckMessage(entities, CheckMessageTypeHelper.GetInternal(defect.Type),
+                        CheckMessageTypeHelper.GetInternal(defect.MessageId), defect.ModelerMessage);
+                    message.ScalarValue = defect.ScalarValue;
+                    if (nominalBody != null)
+                    {
+                        if (!messagesByBody.ContainsKey(nominalBody))
                         {
-                            if (!messagesByBody.ContainsKey(nominalBody))
-                            {
-                                messagesByBody[nominalBody] = new List<CheckMessage>();
-                            }
+                            messagesByBody[nominalBody] = new List<CheckMessage>();
+                        }
 
-                            messagesByBody[nominalBody].Add(message);
-                        }
-                        else
-                        {
-                            messagesWithoutBody.Add(message);
-                        }
+                        messagesByBody[nominalBody].Add(message);
+                    }
+                    else
+                    {
+                        messagesWithoutBody.Add(message);
                     }
                 }
 

@@ -38,7 +38,8 @@ namespace OblaLio.Api.V242.Examples
             Window window = Window.ActiveWindow;
             window.InteractionMode = InteractionMode.Solid;
 
-            String tempf = Path.Combine(("C:/temp/"), ("part_dxf_pdf_step" + ".scscript"));
+            // the script lies beside the add-in, not in a temp folder that any user can write to
+            String tempf = Path.Combine(Path.GetDirectoryName(typeof(part_dxf_pdf_stepCapsule).Assembly.Location), ("part_dxf_pdf_step" + ".scscript"));
             PythonRunner.RunPythonFile(tempf);
 
         }

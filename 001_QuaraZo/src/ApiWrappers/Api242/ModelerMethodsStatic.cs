@@ -695,7 +695,8 @@ namespace OblaLio.Api.V242.Unsupported
         {
             SweepOutcome result = new SweepOutcome();
 
-            switch ((outcome.FailInfo as SweepFailureInfo).ErrorCode)
+            // no failure info: no failure; a failure info of another kind: a failure
+            switch (outcome.FailInfo == null ? SweepError.NoFailure : (outcome.FailInfo as SweepFailureInfo)?.ErrorCode ?? SweepError.Failure)
             {
                 case SweepError.NoFailure:
                     result.ErrorCode = ErrorType.NoFailure;

@@ -203,7 +203,7 @@ namespace OblaLio.Api.V242.Unsupported
             IFace ikFace = Modeler.Face.Unwrap("face", face);
 			
 			ISolidBody body = (ikFace.Body as ISolidBody);
-			if ((body != null) && (NominalBodyHelper.GetNominalBody(body) != null))
+			if ((body != null) && (NominalBodyHelper.GetNominalBody(body) == null))
 			{
 				((IHasAttributes)ikFace).SetAttribute(AttributeType.Tag, (string)null);
 				return true;

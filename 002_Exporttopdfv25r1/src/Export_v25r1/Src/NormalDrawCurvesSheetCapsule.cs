@@ -89,7 +89,7 @@ namespace OblaLio.Api.V242.Examples
 
             double maxCurveLength = 0.0;
             IDesignCurve maxCurve = null;
-            var crvs = part.Curves;
+            var crvs = list; // only the curves made on the face's edges, not the part's own curves
             foreach (IDesignCurve crv in crvs)
             {
                 double currentLength = crv.Shape.Length;
@@ -143,12 +143,17 @@ namespace OblaLio.Api.V242.Examples
 
 
             Dictionary<Body, string> bodyDictionary = new Dictionary<Body, string>();
+            // each body goes back into its own part, with its own colour
+            Dictionary<Body, Part> bodyParts = new Dictionary<Body, Part>();
+            Dictionary<Body, Color?> bodyColors = new Dictionary<Body, Color?>();
 
             foreach (IDesignBody obj in allBodies)
             {
                 Body shape = obj.Master.Shape.Copy();
                 string name = obj.Name;
                 bodyDictionary.Add(shape, name);
+                bodyParts.Add(shape, obj.Master.GetAncestor<Part>());
+                bodyColors.Add(shape, obj.Master.GetColor(null));
             }
 
             //Delete Bodies
@@ -157,28 +162,33 @@ namespace OblaLio.Api.V242.Examples
                 ((IDocObject)obj.Master).Delete();
             }
 
-            var activeProj = Window.ActiveWindow.Projection;
-            Window.ActiveWindow.SetProjection(ViewProjection.Top, true, true);
-
-            ExportData data = CommandData<ExportData>.FromString(context.Data);
-            if (data == null)
+            try
             {
-                data = PromptForData();
-                context.Data = data.ToString();
+                var activeProj = Window.ActiveWindow.Projection;
+                Window.ActiveWindow.SetProjection(ViewProjection.Top, true, true);
+
+                ExportData data = CommandData<ExportData>.FromString(context.Data);
+                if (data == null)
+                {
+                    data = PromptForData();
+                    context.Data = data.ToString();
+                }
+
+                if (!string.IsNullOrEmpty(data.FileName))
+                    Window.ActiveWindow.Export(data.Format, data.FileName);
             }
-
-            if (!string.IsNullOrEmpty(data.FileName))
-                Window.ActiveWindow.Export(data.Format, data.FileName);
-
-            foreach (IDesignCurve deletecrv in noCirclesCurve)
+            finally // the bodies come back even when the export fails
             {
-                deletecrv.Delete();
-            }
+                foreach (IDesignCurve deletecrv in noCirclesCurve)
+                {
+                    deletecrv.Delete();
+                }
 
-            foreach (KeyValuePair<Body, string> entry in bodyDictionary)
-            {
-                db = DesignBody.Create(part.Master, entry.Value, entry.Key);
-                db.SetColor(null, color);
+                foreach (KeyValuePair<Body, string> entry in bodyDictionary)
+                {
+                    db = DesignBody.Create(bodyParts[entry.Key], entry.Value, entry.Key);
+                    db.SetColor(null, bodyColors[entry.Key]);
+                }
             }
         }
 

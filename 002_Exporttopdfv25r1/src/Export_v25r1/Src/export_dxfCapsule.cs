@@ -72,6 +72,7 @@ namespace OblaLio.Api.V242.Examples
         protected override void OnExecute( Command command, ExecutionContext context, Rectangle buttonRect )
         {
             Window window = Window.ActiveWindow;
+            if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
 
             Document cadDoc = window.Document;
@@ -303,6 +304,7 @@ namespace OblaLio.Api.V242.Examples
                             if (System.IO.File.Exists(makeFullPath + ".dxf"))
                             {
                                 countDoublon++;
+                                while (System.IO.File.Exists(makeFullPath + "-" + Properties.Resources.RenameFeuilleText + countDoublon.ToString() + ".dxf")) countDoublon++; // the next free number
                                 drawingName += "-" + Properties.Resources.RenameFeuilleText + countDoublon.ToString();
                             }
 

@@ -68,6 +68,7 @@ namespace OblaLio.Api.V242.Examples
         {
             
             Window window = Window.ActiveWindow;
+            if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
 
             Document cadDoc = window.Document;
@@ -159,89 +160,94 @@ namespace OblaLio.Api.V242.Examples
             var components = assemblyPart.GetDescendants<IComponent>();
    
         
-            foreach (IPart part in parts)
+            try
             {
-                var PartFileName = part.Master.Document.MainPart.Name;
-                var partName = part.Master.Name;
-
-                    if (Properties.Settings.Default.Export_STEPsheet.Equals(true))
-                    {
-                        if ((part.Master.Type) != PartType.Sheet)
-                        {
-                            continue;
-                        }
-                    }
-
-
-                if ((partName == "Unfolded") | (partName == "Déplié"))
+                foreach (IPart part in parts)
                 {
-                        continue;
-                }
-                else
+                    var PartFileName = part.Master.Document.MainPart.Name;
+                    var partName = part.Master.Name;
 
-                if (part.Bodies.Count == 0)
-                     {
-                        continue;
-                     }
-                    else
-                        if (partName == PartFileName)
+                        if (Properties.Settings.Default.Export_STEPsheet.Equals(true))
                         {
+                            if ((part.Master.Type) != PartType.Sheet)
+                            {
+                                continue;
+                            }
+                        }
+
+
+                    if ((partName == "Unfolded") | (partName == "Déplié"))
+                    {
+                            continue;
+                    }
+                    else
+
+                    if (part.Bodies.Count == 0)
+                         {
+                            continue;
+                         }
+                        else
+                            if (partName == PartFileName)
+                            {
+                                if (part.Master.CustomProperties.ContainsKey("expIGES"))
+                                {
+                                    continue;
+                                }
+
+                                else
+                                {
+
+                                
+                                    CustomPartProperty.Create(part.Master, "expIGES", "Oui");
+
+                                    Window ex = Window.Create(part.Master, true);
+                                    var exportFileName = makePath + "/" + partName;
+                                    ExportOptions exportOptions = ExportOptions.Create();
+
+                                    part.Master.Export(PartExportFormat.Iges, exportFileName, true, null);
+                                    ex.Close();
+                                }
+                            }
+                        else
+                            if (partName != PartFileName)
+                            {
+
+                            if (Properties.Settings.Default.InternalSTEP.Equals(true))
+                            {
                             if (part.Master.CustomProperties.ContainsKey("expIGES"))
                             {
                                 continue;
                             }
-
                             else
                             {
 
-                                
                                 CustomPartProperty.Create(part.Master, "expIGES", "Oui");
 
                                 Window ex = Window.Create(part.Master, true);
                                 var exportFileName = makePath + "/" + partName;
                                 ExportOptions exportOptions = ExportOptions.Create();
-
                                 part.Master.Export(PartExportFormat.Iges, exportFileName, true, null);
                                 ex.Close();
                             }
-                        }
-                    else
-                        if (partName != PartFileName)
-                        {
+                            }
+                            if (Properties.Settings.Default.InternalSTEP.Equals(false))
+                            {
+                                continue;
+                            }
 
-                        if (Properties.Settings.Default.InternalSTEP.Equals(true))
-                        {
-                        if (part.Master.CustomProperties.ContainsKey("expIGES"))
-                        {
-                            continue;
                         }
-                        else
-                        {
-
-                            CustomPartProperty.Create(part.Master, "expIGES", "Oui");
-
-                            Window ex = Window.Create(part.Master, true);
-                            var exportFileName = makePath + "/" + partName;
-                            ExportOptions exportOptions = ExportOptions.Create();
-                            part.Master.Export(PartExportFormat.Iges, exportFileName, true, null);
-                            ex.Close();
-                        }
-                        }
-                        if (Properties.Settings.Default.InternalSTEP.Equals(false))
-                        {
-                            continue;
-                        }
-
-                    }
+                }
             }
-            
+            finally // the marks go even when an export fails
+            {
 
-            if (assemblyPart.CustomProperties.ContainsKey("expIGES")) assemblyPart.CustomProperties["expIGES"].Delete();
-            foreach (IComponent comp in components)
-            {  
-                if (comp.Content.Master.CustomProperties.ContainsKey("expIGES")) 
-                {
-                    comp.Content.Master.CustomProperties["expIGES"].Delete();
+                if (assemblyPart.CustomProperties.ContainsKey("expIGES")) assemblyPart.CustomProperties["expIGES"].Delete();
+                foreach (IComponent comp in components)
+                {  
+                    if (comp.Content.Master.CustomProperties.ContainsKey("expIGES")) 
+                    {
+                        comp.Content.Master.CustomProperties["expIGES"].Delete();
+                    }
                 }
             }
             

@@ -69,6 +69,7 @@ namespace OblaLio.Api.V242.Examples
         {
 
             Window window = Window.ActiveWindow;
+            if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
 
             //Getting info
@@ -159,6 +160,7 @@ namespace OblaLio.Api.V242.Examples
                     if ((o.GetType().Name == "DesignFace") || (o.GetType().Name == "DesignFaceGeneral"))
                     {
                         IComponent comp = o.GetAncestor<IComponent>();
+                        if (comp == null) continue; // a face of the main part is in no component
                         string fileName = "";
                         // File name is the display name or the name
                         if (Properties.Settings.Default.checkBoxDispalyName.Equals(true))
@@ -185,92 +187,97 @@ namespace OblaLio.Api.V242.Examples
                 ICollection<IPart> descList = mainPart.GetDescendants<IPart>();
                 ICollection<IComponent> descComp = mainPart.GetDescendants<IComponent>();
 
-                foreach (var part in descList)
+                try
                 {
-                    string partName = part.Master.Document.MainPart.Name;
-                    string partName2 = part.Master.Name;
+                    foreach (var part in descList)
+                    {
+                        string partName = part.Master.Document.MainPart.Name;
+                        string partName2 = part.Master.Name;
 
-                    if (Properties.Settings.Default.Export_STEPsheet.Equals(true))
-                    {
-                        // if the part is Not a sheetmetal
-                        if (part.Master.Type != PartType.Sheet) continue;
-                    }
-                    if (!(partName2 == "Unfolded" | partName2 == "Déplié")) // no unfold part
-                    {
-                        if (part.Bodies.Count == 0) continue; // no body
-                        if (partName2 == partName) // if the main part
+                        if (Properties.Settings.Default.Export_STEPsheet.Equals(true))
                         {
-                            // if it's already done
-                            if (part.Master.CustomProperties.ContainsKey("expSTEP")) continue;
-                            else
-                            {
-                                // prop to see if it's already done
-                                CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
-
-                                Window window2 = Window.Create(part.Master, true);
-
-                                string fileName = "";
-
-                                // File name is the display name or the name
-                                if (Properties.Settings.Default.checkBoxDispalyName.Equals(true))
-                                {
-                                    fileName = part.Master.DisplayName;
-                                }
-                                if (Properties.Settings.Default.checkBoxDispalyName.Equals(false))
-                                {
-                                    fileName = part.Master.Name;
-                                }
-
-                                string result = FinalPath + "/" + fileName;
-                                ExportOptions options = ExportOptions.Create();
-                                part.Master.Export(PartExportFormat.STEP, result);
-                                window2.Close();
-                            }
+                            // if the part is Not a sheetmetal
+                            if (part.Master.Type != PartType.Sheet) continue;
                         }
-                        else if (partName2 != partName) // if the part is inside the assembly
+                        if (!(partName2 == "Unfolded" | partName2 == "Déplié")) // no unfold part
                         {
-
-                            if (Properties.Settings.Default.InternalSTEP.Equals(true))
+                            if (part.Bodies.Count == 0) continue; // no body
+                            if (partName2 == partName) // if the main part
                             {
                                 // if it's already done
                                 if (part.Master.CustomProperties.ContainsKey("expSTEP")) continue;
-
-                                // prop to see if it's already done
-                                CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
-
-                                Window window2 = Window.Create(part.Master, true);
-
-                                string fileName = "";
-
-                                // File name is the display name or the name
-                                if (Properties.Settings.Default.checkBoxDispalyName.Equals(true))
+                                else
                                 {
-                                    fileName = part.Master.DisplayName;
-                                }
-                                if (Properties.Settings.Default.checkBoxDispalyName.Equals(false))
-                                {
-                                    fileName = part.Master.Name;
-                                }
+                                    // prop to see if it's already done
+                                    CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
 
-                                string result = FinalPath + "/" + fileName;
-                                ExportOptions options = ExportOptions.Create();
-                                part.Master.Export(PartExportFormat.STEP, result);
-                                window2.Close();
+                                    Window window2 = Window.Create(part.Master, true);
+
+                                    string fileName = "";
+
+                                    // File name is the display name or the name
+                                    if (Properties.Settings.Default.checkBoxDispalyName.Equals(true))
+                                    {
+                                        fileName = part.Master.DisplayName;
+                                    }
+                                    if (Properties.Settings.Default.checkBoxDispalyName.Equals(false))
+                                    {
+                                        fileName = part.Master.Name;
+                                    }
+
+                                    string result = FinalPath + "/" + fileName;
+                                    ExportOptions options = ExportOptions.Create();
+                                    part.Master.Export(PartExportFormat.STEP, result);
+                                    window2.Close();
+                                }
                             }
-                            if (Properties.Settings.Default.InternalSTEP.Equals(false)) continue;
+                            else if (partName2 != partName) // if the part is inside the assembly
+                            {
+
+                                if (Properties.Settings.Default.InternalSTEP.Equals(true))
+                                {
+                                    // if it's already done
+                                    if (part.Master.CustomProperties.ContainsKey("expSTEP")) continue;
+
+                                    // prop to see if it's already done
+                                    CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
+
+                                    Window window2 = Window.Create(part.Master, true);
+
+                                    string fileName = "";
+
+                                    // File name is the display name or the name
+                                    if (Properties.Settings.Default.checkBoxDispalyName.Equals(true))
+                                    {
+                                        fileName = part.Master.DisplayName;
+                                    }
+                                    if (Properties.Settings.Default.checkBoxDispalyName.Equals(false))
+                                    {
+                                        fileName = part.Master.Name;
+                                    }
+
+                                    string result = FinalPath + "/" + fileName;
+                                    ExportOptions options = ExportOptions.Create();
+                                    part.Master.Export(PartExportFormat.STEP, result);
+                                    window2.Close();
+                                }
+                                if (Properties.Settings.Default.InternalSTEP.Equals(false)) continue;
 
 
+                            }
                         }
                     }
                 }
-
-                // remove properties
-                if (mainPart.CustomProperties.ContainsKey("expSTEP")) mainPart.CustomProperties["expSTEP"].Delete();
-                foreach (var comp in descComp)
+                finally
                 {
-                    if (comp.Content.Master.CustomProperties.ContainsKey("expSTEP"))
+                    // remove properties, even when an export fails
+                    if (mainPart.CustomProperties.ContainsKey("expSTEP")) mainPart.CustomProperties["expSTEP"].Delete();
+                    foreach (var comp in descComp)
                     {
-                        comp.Content.Master.CustomProperties["expSTEP"].Delete();
+                        if (comp.Content.Master.CustomProperties.ContainsKey("expSTEP"))
+                        {
+                            comp.Content.Master.CustomProperties["expSTEP"].Delete();
+                        }
                     }
                 }
             }

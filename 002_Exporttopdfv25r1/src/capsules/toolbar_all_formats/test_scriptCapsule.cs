@@ -70,6 +70,7 @@ namespace OblaLio.Api.V242.Examples
         {
 
             Window window = Window.ActiveWindow;
+            if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
             ScriptEnvironment env = ScriptEnvironment.GetOrCreate(false);
 

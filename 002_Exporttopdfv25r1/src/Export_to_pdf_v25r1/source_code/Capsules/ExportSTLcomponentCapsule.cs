@@ -75,6 +75,7 @@ namespace OblaLio.Api.V242.Examples
         protected override void OnExecute(Command command, ExecutionContext context, System.Drawing.Rectangle buttonRect)
         {
             Window window = Window.ActiveWindow;
+            if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
             Document docum = window.Document;
             Part Prt = docum.MainPart;

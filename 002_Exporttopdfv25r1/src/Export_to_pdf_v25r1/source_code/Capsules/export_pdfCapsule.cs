@@ -138,6 +138,7 @@ namespace OblaLio.Api.V242.Examples
         {
 
             Window window = Window.ActiveWindow;
+            if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
             Document document = window.Document;
             Part part = document.MainPart;
@@ -481,6 +482,7 @@ namespace OblaLio.Api.V242.Examples
                             {
 
                                 nom++;
+                                while (System.IO.File.Exists(pathFileEssai + "-" + Resources.RenameFeuilleText + nom.ToString() + ".pdf")) nom++; // the next free number
 
                                 nomOriginal = nomOriginal + "-" + Resources.RenameFeuilleText + nom.ToString();
 

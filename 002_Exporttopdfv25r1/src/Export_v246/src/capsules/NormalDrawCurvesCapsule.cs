@@ -106,7 +106,8 @@ namespace OblaLio.Api.V242.Examples
             IDesignCurve biggest = null;
 
 
-            ICollection<DesignCurve> theCurves = mainPart.Curves;
+            // only the curves made on the face's edges, not the part's own curves
+            ICollection<IDesignCurve> theCurves = edgeCurveList;
 
             foreach (var curve in theCurves)
             {
@@ -170,37 +171,42 @@ namespace OblaLio.Api.V242.Examples
             theBody.Delete();
 
             Matrix previousView = Window.ActiveWindow.Projection;
-            Window.ActiveWindow.SetProjection(ViewProjection.Top, isSmooth: true, onlyForFile: true);
-            ExportData data = CommandData<ExportData>.FromString(context.Data);
-            if (data == null)
+            try
             {
-                data = PromptForData();
-                context.Data = data.ToString();
+                Window.ActiveWindow.SetProjection(ViewProjection.Top, isSmooth: true, onlyForFile: true);
+                ExportData data = CommandData<ExportData>.FromString(context.Data);
+                if (data == null)
+                {
+                    data = PromptForData();
+                    context.Data = data.ToString();
+                }
+
+                if (!string.IsNullOrEmpty(data.FileName))
+                    Window.ActiveWindow.Export(data.Format, data.FileName );
             }
-
-            if (!string.IsNullOrEmpty(data.FileName))
-                Window.ActiveWindow.Export(data.Format, data.FileName );
-
-            foreach (var curve in curveList)
+            finally // the body comes back even when the export fails
             {
-                curve.Delete();
+                foreach (var curve in curveList)
+                {
+                    curve.Delete();
+                }
+
+                if (isDesign == false)
+                {
+                    db = DesignBody.Create(theComponent.Content.Master, theBodyName, myBodyCopy);
+
+                }
+
+                if (isDesign == true)
+                {
+                    db = DesignBody.Create(mainPart, theBodyName, myBodyCopy);
+
+
+                }
+                db.SetColor(null, theColor);
+
+                Window.ActiveWindow.SetProjection(previousView, true, true);
             }
-
-            if (isDesign == false)
-            {
-                db = DesignBody.Create(theComponent.Content.Master, theBodyName, myBodyCopy);
-
-            }
-
-            if (isDesign == true)
-            {
-                db = DesignBody.Create(mainPart, theBodyName, myBodyCopy);
-
-
-            }
-            db.SetColor(null, theColor);
-
-            Window.ActiveWindow.SetProjection(previousView, true, true);
         }
 
 

@@ -315,7 +315,7 @@ namespace OblaLio.Api.V242.Unsupported
                     Session.Current.ScriptingContext.ScriptRecordManager.GenerateScript(index);
                     return index.Script;
                 case ScriptSelectionType.Id:
-                    var id = new InsertSelectionScripter(ScriptSelectionMode.Index, internalDocs);
+                    var id = new InsertSelectionScripter(ScriptSelectionMode.Id, internalDocs);
                     Session.Current.ScriptingContext.ScriptRecordManager.GenerateScript(id);
                     return id.Script;
                 default:
