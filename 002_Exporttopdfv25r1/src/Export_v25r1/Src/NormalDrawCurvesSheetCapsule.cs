@@ -75,7 +75,6 @@ namespace OblaLio.Api.V242.Examples
             }
 
 
-            Color color = Color.FromArgb(255, 159, 143, 175);
             var faceEdges = faceToSketch.Edges;
 
             List<IDesignCurve> list = new List<IDesignCurve>();
