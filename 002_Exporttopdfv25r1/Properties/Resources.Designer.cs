@@ -16,8 +16,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        bool flag = object.ReferenceEquals(Resources.resourceMan, null);
-        if (flag)
+        if (object.ReferenceEquals(Resources.resourceMan, null))
         {
           Resources.resourceMan = new global::System.Resources.ResourceManager("OblaLio.Api.V242.Examples.Properties.Resources", typeof(global::OblaLio.Api.V242.Examples.Properties.Resources).Assembly);
         }
@@ -43,8 +42,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("activation", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("activation", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -76,8 +74,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("All", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("All", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -85,8 +82,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("all_dxf_pdf_step", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("all_dxf_pdf_step", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -230,8 +226,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CloseWindows", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CloseWindows", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -239,8 +234,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CreateDraft", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CreateDraft", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -280,8 +274,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CreateNotes", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CreateNotes", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -297,8 +290,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CustomTool", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("CustomTool", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -314,8 +306,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("Export", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("Export", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -323,8 +314,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_dxf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_dxf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -348,8 +338,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_iges", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_iges", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -373,8 +362,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_pdf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_pdf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -398,8 +386,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_stp", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("export_stp", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -431,8 +418,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExportSTLbody", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExportSTLbody", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -456,8 +442,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExportSTLcomponent", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExportSTLcomponent", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -489,8 +474,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExportSTLselection", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExportSTLselection", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -530,8 +514,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExtrudeNotes", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("ExtrudeNotes", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -659,8 +642,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("NormalCopyEdge", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("NormalCopyEdge", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -708,8 +690,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("part_drawing_dxf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("part_drawing_dxf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -733,8 +714,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("part_drawing_pdf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("part_drawing_pdf", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -774,8 +754,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("part_stp", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("part_stp", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -855,8 +834,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("SaveAsDXF", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("SaveAsDXF", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -896,8 +874,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("TracageNotes", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("TracageNotes", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -913,8 +890,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("validate", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("validate", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
@@ -922,8 +898,7 @@ namespace OblaLio.Api.V242.Examples.Properties
     {
       get
       {
-        object @object = global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("visCHC", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
-        return (global::System.Drawing.Bitmap)@object;
+        return (global::System.Drawing.Bitmap)global::OblaLio.Api.V242.Examples.Properties.Resources.ResourceManager.GetObject("visCHC", global::OblaLio.Api.V242.Examples.Properties.Resources.resourceCulture);
       }
     }
 
