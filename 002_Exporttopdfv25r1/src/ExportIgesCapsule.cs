@@ -117,31 +117,31 @@ namespace OblaLio.Api.V242.Examples
             if (Properties.Settings.Default.Export_AsmSTEP.Equals(true))
             {
                 
-                var fileNam = window.Document.MainPart.Name;
-                var exportFileName = makePath + "/" + fileNam;
+                var fileName = window.Document.MainPart.Name;
+                var exportFileName = makePath + "/" + fileName;
                 ExportOptions exportOptions = ExportOptions.Create();
                 assemblyPart.Export(PartExportFormat.Iges, exportFileName, true, null);
             }
 
             var activeContext = window.ActiveContext;
 
-            ICollection<IDocObject> selectionC;
-            selectionC = activeContext.Selection;
-            if (selectionC.Count > 0)
+            ICollection<IDocObject> selection;
+            selection = activeContext.Selection;
+            if (selection.Count > 0)
             {
-                foreach (var current in selectionC)
+                foreach (var current in selection)
                 {
                     if ((current.GetType().Name == "Component") | (current.GetType().Name == "ComponentGeneral"))
                     {
                         IComponent comp = current as IComponent;
                         var composantName = comp.Content.Master.Name;
                         Part assemblyPartComp = comp.Content.Master;
-                        Window excomp = Window.Create(comp.Content.Master, true);
+                        Window componentWindow = Window.Create(comp.Content.Master, true);
                         var exportFileName = makePath + "/" + composantName;
                         ExportOptions exportOptions = ExportOptions.Create();
 
                         comp.Content.Master.Export(PartExportFormat.Iges, exportFileName, true, null);
-                        excomp.Close();
+                        componentWindow.Close();
                         
                     }
 
@@ -154,7 +154,7 @@ namespace OblaLio.Api.V242.Examples
                 }
             }
             else
-                if (selectionC.Count == 0)
+                if (selection.Count == 0)
             {           
             var parts = assemblyPart.GetDescendants<IPart>();
             var components = assemblyPart.GetDescendants<IComponent>();
@@ -164,7 +164,7 @@ namespace OblaLio.Api.V242.Examples
             {
                 foreach (IPart part in parts)
                 {
-                    var PartFileName = part.Master.Document.MainPart.Name;
+                    var mainPartName = part.Master.Document.MainPart.Name;
                     var partName = part.Master.Name;
 
                         if (Properties.Settings.Default.Export_STEPsheet.Equals(true))
@@ -187,7 +187,7 @@ namespace OblaLio.Api.V242.Examples
                             continue;
                          }
                         else
-                            if (partName == PartFileName)
+                            if (partName == mainPartName)
                             {
                                 if (part.Master.CustomProperties.ContainsKey("expIGES"))
                                 {
@@ -200,16 +200,16 @@ namespace OblaLio.Api.V242.Examples
                                 
                                     CustomPartProperty.Create(part.Master, "expIGES", "Oui");
 
-                                    Window ex = Window.Create(part.Master, true);
+                                    Window partWindow = Window.Create(part.Master, true);
                                     var exportFileName = makePath + "/" + partName;
                                     ExportOptions exportOptions = ExportOptions.Create();
 
                                     part.Master.Export(PartExportFormat.Iges, exportFileName, true, null);
-                                    ex.Close();
+                                    partWindow.Close();
                                 }
                             }
                         else
-                            if (partName != PartFileName)
+                            if (partName != mainPartName)
                             {
 
                             if (Properties.Settings.Default.InternalSTEP.Equals(true))
@@ -223,11 +223,11 @@ namespace OblaLio.Api.V242.Examples
 
                                 CustomPartProperty.Create(part.Master, "expIGES", "Oui");
 
-                                Window ex = Window.Create(part.Master, true);
+                                Window partWindow = Window.Create(part.Master, true);
                                 var exportFileName = makePath + "/" + partName;
                                 ExportOptions exportOptions = ExportOptions.Create();
                                 part.Master.Export(PartExportFormat.Iges, exportFileName, true, null);
-                                ex.Close();
+                                partWindow.Close();
                             }
                             }
                             if (Properties.Settings.Default.InternalSTEP.Equals(false))

@@ -77,30 +77,30 @@ namespace OblaLio.Api.V242.Examples
             Window window = Window.ActiveWindow;
             if (window == null) return; // no document open
             window.InteractionMode = InteractionMode.Solid;
-            Document docum = window.Document;
-            Part Prt = docum.MainPart;
+            Document document = window.Document;
+            Part mainPart = document.MainPart;
             Part master = Window.ActiveWindow.ActiveContext.ActivePart.Master;
 
-            string Path = Window.ActiveWindow.Document.Path;
+            string documentPath = Window.ActiveWindow.Document.Path;
 
             string pathFile = "";
 
             string messageError = "";
-            System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 
-            if (ci.ThreeLetterWindowsLanguageName == "FRA")
+            if (culture.ThreeLetterWindowsLanguageName == "FRA")
             {
 
                 messageError = "Le fichier doit être sauvegardé afin de continuer.";
 
             }
-            if (ci.ThreeLetterWindowsLanguageName == "ITA")
+            if (culture.ThreeLetterWindowsLanguageName == "ITA")
             {
 
                 messageError = "Il file deve essere salvato per continuare.";
 
             }
-            if (ci.ThreeLetterWindowsLanguageName != "ITA" & ci.ThreeLetterWindowsLanguageName != "FRA")
+            if (culture.ThreeLetterWindowsLanguageName != "ITA" & culture.ThreeLetterWindowsLanguageName != "FRA")
             {
 
 
@@ -113,7 +113,7 @@ namespace OblaLio.Api.V242.Examples
             {
 
 
-                if (Path == "")
+                if (documentPath == "")
                 {
 
 
@@ -121,13 +121,13 @@ namespace OblaLio.Api.V242.Examples
 
 
                     Command.Execute("Save");
-                    Path = Window.ActiveWindow.Document.Path;
-                    if (Path == "") { return; }
+                    documentPath = Window.ActiveWindow.Document.Path;
+                    if (documentPath == "") { return; }
 
                 }
 
 
-                pathFile = System.IO.Path.GetDirectoryName(Path);
+                pathFile = System.IO.Path.GetDirectoryName(documentPath);
             }
 
 
@@ -182,7 +182,7 @@ namespace OblaLio.Api.V242.Examples
                         Part partItem = iComponent.Content.Master;
 
 
-                        Window window2 = Window.Create(iComponent.Content.Master, true);
+                        Window componentWindow = Window.Create(iComponent.Content.Master, true);
 
 
                         string namePath = pathFile + @"/" + nom;
@@ -194,7 +194,7 @@ namespace OblaLio.Api.V242.Examples
 
                         Window.ActiveWindow.Export(WindowExportFormat.Stl, namePath, options);
 
-                        window2.Close();
+                        componentWindow.Close();
 
                         /* END export STL file  */
 

@@ -107,30 +107,30 @@ namespace OblaLio.Api.V242.Examples
         {
             Window window = Window.ActiveWindow;
             window.InteractionMode = InteractionMode.Solid;
-            Document docum = window.Document;
-            Part Prt = docum.MainPart;
+            Document document = window.Document;
+            Part mainPart = document.MainPart;
             Part master = Window.ActiveWindow.ActiveContext.ActivePart.Master;
 
-            string Path = Window.ActiveWindow.Document.Path;
+            string documentPath = Window.ActiveWindow.Document.Path;
 
             string pathFile = "";
 
             string messageError = "";
-            System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 
-            if (ci.ThreeLetterWindowsLanguageName == "FRA")
+            if (culture.ThreeLetterWindowsLanguageName == "FRA")
             {
 
                 messageError = "Le fichier doit être sauvegardé afin de continuer.";
 
             }
-            if (ci.ThreeLetterWindowsLanguageName == "ITA")
+            if (culture.ThreeLetterWindowsLanguageName == "ITA")
             {
 
                 messageError = "Il file deve essere salvato per continuare.";
 
             }
-            if (ci.ThreeLetterWindowsLanguageName != "ITA" & ci.ThreeLetterWindowsLanguageName != "FRA")
+            if (culture.ThreeLetterWindowsLanguageName != "ITA" & culture.ThreeLetterWindowsLanguageName != "FRA")
             {
 
 
@@ -143,7 +143,7 @@ namespace OblaLio.Api.V242.Examples
             {
 
 
-                if (Path == "")
+                if (documentPath == "")
                 {
 
 
@@ -151,13 +151,13 @@ namespace OblaLio.Api.V242.Examples
 
 
                     Command.Execute("Save");
-                    Path = Window.ActiveWindow.Document.Path;
-                    if (Path == "") { return; }
+                    documentPath = Window.ActiveWindow.Document.Path;
+                    if (documentPath == "") { return; }
 
                 }
 
 
-                pathFile = System.IO.Path.GetDirectoryName(Path);
+                pathFile = System.IO.Path.GetDirectoryName(documentPath);
             }
 
 
@@ -210,13 +210,13 @@ namespace OblaLio.Api.V242.Examples
                         Part partItem = iComponent.Content.Master;
 
 
-                        Window window2 = Window.Create(iComponent.Content.Master, true);
+                        Window componentWindow = Window.Create(iComponent.Content.Master, true);
 
 
                         Window.ActiveWindow.ExportPart(PartWindowExportFormat.Stl, pathFile + @"\" + nom);
 
                         // close temporary window
-                        window2.Close();
+                        componentWindow.Close();
 
 
                     }
@@ -226,9 +226,9 @@ namespace OblaLio.Api.V242.Examples
                     {
 
                        
-                        IDesignBody igeo = item as IDesignBody;
+                        IDesignBody designBody = item as IDesignBody;
 
-                        Body body = igeo.Master.Shape;
+                        Body body = designBody.Master.Shape;
 
                         Document newDoc = Document.Create();
 
@@ -236,7 +236,7 @@ namespace OblaLio.Api.V242.Examples
 
                         string parentName = "";
 
-                        string bodyName = igeo.Name;
+                        string bodyName = designBody.Name;
 
                         if (item.GetType().Name == "DesignBody")
                         {
@@ -245,18 +245,18 @@ namespace OblaLio.Api.V242.Examples
 
                         }
 
-                        DesignBody mybody;
+                        DesignBody newBody;
 
                         if (item.GetType().Name == "DesignBodyGeneral")
                         {
 
-                            IComponent parent = igeo.GetAncestor<IComponent>();
+                            IComponent parent = designBody.GetAncestor<IComponent>();
 
                             parentName = parent.Content.Master.Name;
 
                         }
 
-                        mybody = DesignBody.Create(newPart, "Temp", body.Copy());
+                        newBody = DesignBody.Create(newPart, "Temp", body.Copy());
 
 
                         Window.ActiveWindow.ExportPart(PartWindowExportFormat.Stl, pathFile + @"\" + parentName + "_" + bodyName);

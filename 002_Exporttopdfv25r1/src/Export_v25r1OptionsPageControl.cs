@@ -105,17 +105,17 @@ namespace OblaLio.Api.V242.Examples
             settings.Save();
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog Dossier = new FolderBrowserDialog();
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
 
-            Dossier.RootFolder = Environment.SpecialFolder.MyComputer;
-            if (Dossier.ShowDialog() == DialogResult.OK)
-                TextBoxPathFolder.Text = Dossier.SelectedPath;
+            folderDialog.RootFolder = Environment.SpecialFolder.MyComputer;
+            if (folderDialog.ShowDialog() == DialogResult.OK)
+                TextBoxPathFolder.Text = folderDialog.SelectedPath;
 
         }
 
-        private void fruitTextBox_TextChanged(object sender, EventArgs e)
+        private void TextBoxPathFolder_TextChanged(object sender, EventArgs e)
         {
             if (radioButtonChooseFolder.Checked == true)
             {
@@ -123,7 +123,7 @@ namespace OblaLio.Api.V242.Examples
             }
         }
 
-        private void radioButton2_CheckedChanged_1(object sender, EventArgs e)
+        private void radioButtonChooseFolder_CheckedChanged(object sender, EventArgs e)
         {
             if (radioButtonChooseFolder.Checked.Equals(true))
             {
@@ -131,7 +131,7 @@ namespace OblaLio.Api.V242.Examples
             }
         }
 
-        private void radioButton1_CheckedChanged_1(object sender, EventArgs e)
+        private void radioButtonFilePath_CheckedChanged(object sender, EventArgs e)
         {
             if (radioButtonFilePath.Checked.Equals(true))
             {
@@ -268,7 +268,7 @@ namespace OblaLio.Api.V242.Examples
             this.radioButtonChooseFolder.TabIndex = 4;
             this.radioButtonChooseFolder.Text = "Choix du dossier :";
             this.radioButtonChooseFolder.UseVisualStyleBackColor = true;
-            this.radioButtonChooseFolder.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged_1);
+            this.radioButtonChooseFolder.CheckedChanged += new System.EventHandler(this.radioButtonChooseFolder_CheckedChanged);
 
             this.radioButtonFilePath.AutoSize = true;
             this.radioButtonFilePath.Checked = true;
@@ -279,7 +279,7 @@ namespace OblaLio.Api.V242.Examples
             this.radioButtonFilePath.TabStop = true;
             this.radioButtonFilePath.Text = "Chemin du fichier";
             this.radioButtonFilePath.UseVisualStyleBackColor = true;
-            this.radioButtonFilePath.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged_1);
+            this.radioButtonFilePath.CheckedChanged += new System.EventHandler(this.radioButtonFilePath_CheckedChanged);
 
             this.button1.Location = new System.Drawing.Point(343, 69);
             this.button1.Name = "button1";
@@ -287,7 +287,7 @@ namespace OblaLio.Api.V242.Examples
             this.button1.TabIndex = 2;
             this.button1.Text = "...";
             this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
 
             this.TextBoxPathFolder.Enabled = false;
             this.TextBoxPathFolder.Location = new System.Drawing.Point(13, 69);

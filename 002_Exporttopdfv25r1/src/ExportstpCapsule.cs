@@ -127,11 +127,11 @@ namespace OblaLio.Api.V242.Examples
                 mainPart.Export(PartExportFormat.STEP, pathFile);
             }
 
-            var selectedItem = window.ActiveContext.Selection;
+            var selection = window.ActiveContext.Selection;
 
-            if (selectedItem.Count > 0)
+            if (selection.Count > 0)
             {
-                foreach (var o in selectedItem)
+                foreach (var o in selection)
                 {
                     if ((o.GetType().Name == "Component") || (o.GetType().Name == "ComponentGeneral"))
                     {
@@ -149,11 +149,11 @@ namespace OblaLio.Api.V242.Examples
                         }
 
                         Part innerPart = comp.Content.Master;
-                        Window window2 = Window.Create(comp.Content.Master, true);
-                        string result = FinalPath + "/" + fileName;
+                        Window componentWindow = Window.Create(comp.Content.Master, true);
+                        string pathFile = FinalPath + "/" + fileName;
                         ExportOptions options = ExportOptions.Create();
-                        comp.Content.Master.Export(PartExportFormat.STEP, result);
-                        window2.Close();
+                        comp.Content.Master.Export(PartExportFormat.STEP, pathFile);
+                        componentWindow.Close();
 
 
                     }
@@ -172,17 +172,17 @@ namespace OblaLio.Api.V242.Examples
                             fileName = comp.Content.Master.Name;
                         }
                         Part innerPart = comp.Content.Master;
-                        Window window2 = Window.Create(comp.Content.Master, true);
-                        string result = FinalPath + "/" + fileName;
+                        Window componentWindow = Window.Create(comp.Content.Master, true);
+                        string pathFile = FinalPath + "/" + fileName;
                         ExportOptions options = ExportOptions.Create();
-                        comp.Content.Master.Export(PartExportFormat.STEP, result);
-                        window2.Close();
+                        comp.Content.Master.Export(PartExportFormat.STEP, pathFile);
+                        componentWindow.Close();
                     }
                 }
             }
 
 
-            if (selectedItem.Count == 0)
+            if (selection.Count == 0)
             {
                 ICollection<IPart> descList = mainPart.GetDescendants<IPart>();
                 ICollection<IComponent> descComp = mainPart.GetDescendants<IComponent>();
@@ -191,18 +191,18 @@ namespace OblaLio.Api.V242.Examples
                 {
                     foreach (var part in descList)
                     {
-                        string partName = part.Master.Document.MainPart.Name;
-                        string partName2 = part.Master.Name;
+                        string mainPartName = part.Master.Document.MainPart.Name;
+                        string partName = part.Master.Name;
 
                         if (Properties.Settings.Default.Export_STEPsheet.Equals(true))
                         {
                             // if the part is Not a sheetmetal
                             if (part.Master.Type != PartType.Sheet) continue;
                         }
-                        if (!(partName2 == "Unfolded" | partName2 == "Déplié")) // no unfold part
+                        if (!(partName == "Unfolded" | partName == "Déplié")) // no unfold part
                         {
                             if (part.Bodies.Count == 0) continue; // no body
-                            if (partName2 == partName) // if the main part
+                            if (partName == mainPartName) // if the main part
                             {
                                 // if it's already done
                                 if (part.Master.CustomProperties.ContainsKey("expSTEP")) continue;
@@ -211,7 +211,7 @@ namespace OblaLio.Api.V242.Examples
                                     // prop to see if it's already done
                                     CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
 
-                                    Window window2 = Window.Create(part.Master, true);
+                                    Window partWindow = Window.Create(part.Master, true);
 
                                     string fileName = "";
 
@@ -225,13 +225,13 @@ namespace OblaLio.Api.V242.Examples
                                         fileName = part.Master.Name;
                                     }
 
-                                    string result = FinalPath + "/" + fileName;
+                                    string pathFile = FinalPath + "/" + fileName;
                                     ExportOptions options = ExportOptions.Create();
-                                    part.Master.Export(PartExportFormat.STEP, result);
-                                    window2.Close();
+                                    part.Master.Export(PartExportFormat.STEP, pathFile);
+                                    partWindow.Close();
                                 }
                             }
-                            else if (partName2 != partName) // if the part is inside the assembly
+                            else if (partName != mainPartName) // if the part is inside the assembly
                             {
 
                                 if (Properties.Settings.Default.InternalSTEP.Equals(true))
@@ -242,7 +242,7 @@ namespace OblaLio.Api.V242.Examples
                                     // prop to see if it's already done
                                     CustomPartProperty.Create(part.Master, "expSTEP", "Oui");
 
-                                    Window window2 = Window.Create(part.Master, true);
+                                    Window partWindow = Window.Create(part.Master, true);
 
                                     string fileName = "";
 
@@ -256,10 +256,10 @@ namespace OblaLio.Api.V242.Examples
                                         fileName = part.Master.Name;
                                     }
 
-                                    string result = FinalPath + "/" + fileName;
+                                    string pathFile = FinalPath + "/" + fileName;
                                     ExportOptions options = ExportOptions.Create();
-                                    part.Master.Export(PartExportFormat.STEP, result);
-                                    window2.Close();
+                                    part.Master.Export(PartExportFormat.STEP, pathFile);
+                                    partWindow.Close();
                                 }
                                 if (Properties.Settings.Default.InternalSTEP.Equals(false)) continue;
 

@@ -80,7 +80,7 @@ namespace OblaLio.Api.V242.Examples
             List<IDocObject> selectionList = new System.Collections.Generic.List<IDocObject>();
             foreach (var s in theSelection)
             {
-                selectionList.Add(s as IDocObject);
+                selectionList.Add(s);
             }
             var face = selectionList[0] as IDesignFace;
             var theBody = face.GetAncestor<IDesignBody>();
@@ -106,10 +106,8 @@ namespace OblaLio.Api.V242.Examples
             IDesignCurve biggest = null;
 
 
-            // only the curves made on the face's edges, not the part's own curves
-            ICollection<IDesignCurve> theCurves = edgeCurveList;
 
-            foreach (var curve in theCurves)
+            foreach (var curve in edgeCurveList)
             {
                 double currentLength = curve.Shape.Length;
                 if (currentLength > maxLength)
@@ -130,13 +128,13 @@ namespace OblaLio.Api.V242.Examples
             }
 
 
-            foreach (var curve in theCurves)
+            foreach (var curve in edgeCurveList)
             {
                 if (curve.Shape.Geometry.GetType() != typeof(Circle))
                 {
                     curve.Transform(Matrix.CreateMapping(frame).Inverse);
-                    var tinyCurve = DesignCurve.Create(mainPart, curve.Shape);
-                    curveList.Add(tinyCurve);
+                    var curveCopy = DesignCurve.Create(mainPart, curve.Shape);
+                    curveList.Add(curveCopy);
                     // makes the original curves normal to the part normal
 
                 }
@@ -147,10 +145,10 @@ namespace OblaLio.Api.V242.Examples
                     var circleFrame = curve.Shape.GetGeometry<Circle>().Frame;
                     var circle = Circle.Create(Frame.World, radius);
                     var trimmedCurve = CurveSegment.Create(circle);
-                    var tinyCurve = DesignCurve.Create(mainPart, trimmedCurve);
-                    tinyCurve.Transform(Matrix.CreateTranslation(Vector.Create(circleFrame.Origin.X, circleFrame.Origin.Y, circleFrame.Origin.Z)));
+                    var curveCopy = DesignCurve.Create(mainPart, trimmedCurve);
+                    curveCopy.Transform(Matrix.CreateTranslation(Vector.Create(circleFrame.Origin.X, circleFrame.Origin.Y, circleFrame.Origin.Z)));
 
-                    curveList.Add(tinyCurve);
+                    curveList.Add(curveCopy);
                 }
 
             }
@@ -223,7 +221,7 @@ namespace OblaLio.Api.V242.Examples
         }
         private static ExportData PromptForData()
         {
-            WindowExportFormat ExportFormat = WindowExportFormat.Stl;
+            WindowExportFormat exportFormat = WindowExportFormat.Stl;
             string fileName = null;
             AddIn.ExecuteWindowsFormsCode(() =>
             {
@@ -246,15 +244,15 @@ namespace OblaLio.Api.V242.Examples
                     if (dialog.ShowDialog(Application.MainWindow) != System.Windows.Forms.DialogResult.OK)
                         return;
 
-                    ExportFormat = formatList[dialog.FilterIndex - 1];
+                    exportFormat = formatList[dialog.FilterIndex - 1];
                     fileName = dialog.FileName;
                 }
             });
-            return new ExportData(ExportFormat, fileName);
+            return new ExportData(exportFormat, fileName);
         }
-        private static string GetFilter(WindowExportFormat ExportFormat)
+        private static string GetFilter(WindowExportFormat exportFormat)
         {
-            switch (ExportFormat)
+            switch (exportFormat)
             {
                 case WindowExportFormat.Dxf:
                     return "AutoCAD DXF files (*.dxf)|*.dxf";

@@ -27,7 +27,7 @@ namespace OblaLio.Api.V242.Examples
         //  This is called in the OblaLio idle loop and other times when the command's status needs to be refreshed
         protected override void OnUpdate( Command command )
         {
-            command.IsEnabled = partType == PartType.Unfolded;
+            command.IsEnabled = ActivePartType == PartType.Unfolded;
         }
 
         //  This is called when a user executes the command
@@ -53,14 +53,14 @@ namespace OblaLio.Api.V242.Examples
                 bodiesList.Add(copyBody);
 
             }
-            List<Body> tempsBodies = new List<Body>();
+            List<Body> otherBodies = new List<Body>();
             Body completeBody = bodiesList[0];
             foreach (Body bod in bodiesList)
             {
                 if (bod == completeBody) continue;
-                tempsBodies.Add(bod);
+                otherBodies.Add(bod);
             }
-            completeBody.Unite(tempsBodies);
+            completeBody.Unite(otherBodies);
             var faces = completeBody.Faces;
 
             double maxFaceArea = 0.0;
@@ -77,19 +77,18 @@ namespace OblaLio.Api.V242.Examples
 
             var faceEdges = faceToSketch.Edges;
 
-            List<IDesignCurve> list = new List<IDesignCurve>();
-            List<IDesignCurve> noCirclesCurve = new List<IDesignCurve>();
+            List<IDesignCurve> edgeCurveList = new List<IDesignCurve>();
+            List<IDesignCurve> copiedCurves = new List<IDesignCurve>();
 
             foreach (Edge edge in faceEdges)
             {
                 IDesignCurve crv = DesignCurve.Create(part, edge);
-                list.Add(crv);
+                edgeCurveList.Add(crv);
             }
 
             double maxCurveLength = 0.0;
             IDesignCurve maxCurve = null;
-            var crvs = list; // only the curves made on the face's edges, not the part's own curves
-            foreach (IDesignCurve crv in crvs)
+            foreach (IDesignCurve crv in edgeCurveList)
             {
                 double currentLength = crv.Shape.Length;
                 if (currentLength > maxCurveLength)
@@ -110,13 +109,13 @@ namespace OblaLio.Api.V242.Examples
             
             
 
-            foreach (DesignCurve crv in crvs)
+            foreach (DesignCurve crv in edgeCurveList)
             {
                 if (crv.Shape.Geometry.GetType() != typeof(Circle))    
                 {
                     crv.Transform(Matrix.CreateMapping(frame).Inverse);
                     IDesignCurve crv2 = DesignCurve.Create(part, crv.Shape);   
-                    noCirclesCurve.Add(crv2);
+                    copiedCurves.Add(crv2);
  
                 }
                 if (crv.Shape.Geometry.GetType() == typeof(Circle))
@@ -129,19 +128,19 @@ namespace OblaLio.Api.V242.Examples
                     IDesignCurve crvCircle = DesignCurve.Create(part, trimCurve);
                     var translationMatrix = Matrix.CreateTranslation(Vector.Create(frameCircle.Origin.X, frameCircle.Origin.Y, frameCircle.Origin.Z));
                     crvCircle.Transform(translationMatrix);
-                    noCirclesCurve.Add(crvCircle);
+                    copiedCurves.Add(crvCircle);
                 }
 
 
             }
 
-            foreach (DesignCurve crv in list)
+            foreach (DesignCurve crv in edgeCurveList)
             {
                 crv.Delete();
             }
 
 
-            Dictionary<Body, string> bodyDictionary = new Dictionary<Body, string>();
+            Dictionary<Body, string> bodyNames = new Dictionary<Body, string>();
             // each body goes back into its own part, with its own colour
             Dictionary<Body, Part> bodyParts = new Dictionary<Body, Part>();
             Dictionary<Body, Color?> bodyColors = new Dictionary<Body, Color?>();
@@ -150,7 +149,7 @@ namespace OblaLio.Api.V242.Examples
             {
                 Body shape = obj.Master.Shape.Copy();
                 string name = obj.Name;
-                bodyDictionary.Add(shape, name);
+                bodyNames.Add(shape, name);
                 bodyParts.Add(shape, obj.Master.GetAncestor<Part>());
                 bodyColors.Add(shape, obj.Master.GetColor(null));
             }
@@ -158,7 +157,7 @@ namespace OblaLio.Api.V242.Examples
             //Delete Bodies
             foreach (IDesignBody obj in allBodies) 
             {
-                ((IDocObject)obj.Master).Delete();
+                obj.Master.Delete();
             }
 
             try
@@ -178,12 +177,12 @@ namespace OblaLio.Api.V242.Examples
             }
             finally // the bodies come back even when the export fails
             {
-                foreach (IDesignCurve deletecrv in noCirclesCurve)
+                foreach (IDesignCurve deletecrv in copiedCurves)
                 {
                     deletecrv.Delete();
                 }
 
-                foreach (KeyValuePair<Body, string> entry in bodyDictionary)
+                foreach (KeyValuePair<Body, string> entry in bodyNames)
                 {
                     db = DesignBody.Create(bodyParts[entry.Key], entry.Value, entry.Key);
                     db.SetColor(null, bodyColors[entry.Key]);
@@ -208,7 +207,7 @@ namespace OblaLio.Api.V242.Examples
             }
         }
 
-        static PartType partType
+        static PartType ActivePartType
         {
             get
             {

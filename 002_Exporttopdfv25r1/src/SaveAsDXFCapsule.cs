@@ -74,7 +74,7 @@ namespace OblaLio.Api.V242.Examples
         private static ExportData PromptForData()
         {
 
-            WindowExportFormat Export_v25r1Format = WindowExportFormat.Stl;
+            WindowExportFormat exportFormat = WindowExportFormat.Stl;
             string fileName = null;
             AddIn.ExecuteWindowsFormsCode(() =>
             {
@@ -97,16 +97,16 @@ namespace OblaLio.Api.V242.Examples
                     if (dialog.ShowDialog(Application.MainWindow) != System.Windows.Forms.DialogResult.OK)
                         return;
 
-                    Export_v25r1Format = formatList[dialog.FilterIndex - 1];
+                    exportFormat = formatList[dialog.FilterIndex - 1];
                     fileName = dialog.FileName;
                 }
             });
-            return new ExportData(Export_v25r1Format, fileName);
+            return new ExportData(exportFormat, fileName);
         }
 
-        private static string GetFilter(WindowExportFormat Export_v25r1Format)
+        private static string GetFilter(WindowExportFormat exportFormat)
         {
-            switch (Export_v25r1Format)
+            switch (exportFormat)
             {
                 case WindowExportFormat.Dxf:
                     return "AutoCAD DXF files (*.dxf)|*.dxf";

@@ -113,7 +113,7 @@ namespace OblaLio.Api.V242.Examples
                 List<Document> extDocs = new List<Document>();
                 List<DrawingSheet> sheetsWithInvalidChars = new List<DrawingSheet>();
 
-                List<Document> threadDocs = new List<Document>();
+                List<Document> externalDocs = new List<Document>();
                 List<DrawingSheet> allDrawings = new List<DrawingSheet>();
                 int countSheets = 0;
                 int countExportedSheets = 0;
@@ -123,12 +123,12 @@ namespace OblaLio.Api.V242.Examples
 
                 var actContext = window.ActiveContext;
 
-                ICollection<IDocObject> selectionC;
-                selectionC = actContext.Selection;
+                ICollection<IDocObject> selection;
+                selection = actContext.Selection;
                 ICollection<IComponent> comps = new List<IComponent>();
                 ICollection<DrawingSheet> drawingSheets = cadDoc.DrawingSheets;
 
-                if (selectionC.Count == 0)
+                if (selection.Count == 0)
                 {
                     comps = assPart.GetDescendants<IComponent>();
                     if (Properties.Settings.Default.InternalDXF.Equals(true))
@@ -139,9 +139,9 @@ namespace OblaLio.Api.V242.Examples
 
                 }
 
-                if (selectionC.Count > 0)
+                if (selection.Count > 0)
                 {
-                    foreach (IDocObject cur in selectionC)
+                    foreach (IDocObject cur in selection)
                     {
                         if (cur.GetType().Name == "Component")
                         {
@@ -151,9 +151,9 @@ namespace OblaLio.Api.V242.Examples
                             Document extDoccomp = comp.Master.Template.Document;
                             if (extDoccomp != cadDoc)
                             {
-                                if (!threadDocs.Contains(extDoccomp))
+                                if (!externalDocs.Contains(extDoccomp))
                                 {
-                                    threadDocs.Add(extDoccomp);
+                                    externalDocs.Add(extDoccomp);
                                 }
                             }
                             else
@@ -180,8 +180,8 @@ namespace OblaLio.Api.V242.Examples
                 foreach (IComponent comp in comps)
                 {
                     Document extDoc = comp.Content.Master.Document;
-                    DocObject tmp = comp.Content.Instance.Template;
-                    Document tmpDoc = tmp.Document;
+                    DocObject template = comp.Content.Instance.Template;
+                    Document templateDoc = template.Document;
                     if (Properties.Settings.Default.ExternalDXF.Equals(false))
                     {
                         continue;
@@ -189,11 +189,11 @@ namespace OblaLio.Api.V242.Examples
 
                     if (Properties.Settings.Default.ExternalDXF.Equals(true))
                     {
-                        if (tmpDoc != cadDoc)
+                        if (templateDoc != cadDoc)
                         {
-                            if (!threadDocs.Contains(extDoc))
+                            if (!externalDocs.Contains(extDoc))
                             {
-                                threadDocs.Add(extDoc);
+                                externalDocs.Add(extDoc);
                             }
                         }
 
@@ -202,7 +202,7 @@ namespace OblaLio.Api.V242.Examples
 
                 }
 
-                foreach (Document doc in threadDocs)
+                foreach (Document doc in externalDocs)
                 {
                     foreach (DrawingSheet ds in doc.DrawingSheets)
                     {

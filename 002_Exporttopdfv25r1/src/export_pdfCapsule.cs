@@ -204,7 +204,7 @@ namespace OblaLio.Api.V242.Examples
             Part partDoc = document.MainPart;
 
             List<OblaLio.Api.V242.Document> Docs = new List<OblaLio.Api.V242.Document>();
-            List<DrawingSheet> SheetscantPrinT = new List<DrawingSheet>();
+            List<DrawingSheet> SheetsCantPrint = new List<DrawingSheet>();
             List<OblaLio.Api.V242.Document> DocsExt = new List<OblaLio.Api.V242.Document>();
             List<DrawingSheet> SheetTotal = new List<DrawingSheet>();
 
@@ -260,13 +260,13 @@ namespace OblaLio.Api.V242.Examples
                         partDoc = iComponent.Content.Master;
 
 
-                        OblaLio.Api.V242.Document toto = ((DocObject)iComponent.Master.Template).Document;
-                        if (toto != document)
+                        OblaLio.Api.V242.Document componentDocument = iComponent.Master.Template.Document;
+                        if (componentDocument != document)
                         {
 
-                            if (!DocsExt.Contains(toto))
+                            if (!DocsExt.Contains(componentDocument))
                             {
-                                DocsExt.Add(toto);
+                                DocsExt.Add(componentDocument);
                             }
                         }
                         else
@@ -299,11 +299,11 @@ namespace OblaLio.Api.V242.Examples
             foreach (IComponent item in descendantsAll)
             {
 
-                OblaLio.Api.V242.Document docomp = ((DocObject)item.Content.Master).Document;
-                DocObject componentTempForActiveDoc = ((IDocObject)item.Content).Instance.Template;
+                OblaLio.Api.V242.Document docomp = item.Content.Master.Document;
+                DocObject componentTemplate = item.Content.Instance.Template;
 
 
-                OblaLio.Api.V242.Document docparent = componentTempForActiveDoc.Document;
+                OblaLio.Api.V242.Document docparent = componentTemplate.Document;
 
 
 
@@ -349,19 +349,19 @@ namespace OblaLio.Api.V242.Examples
 
             }
 
-            int value1 = SheetTotal.Count;
+            int sheetCount = SheetTotal.Count;
 
 
 
-            double value2 = double.Parse(Settings.Default.textBoxWarningNumberSheet);
+            double warningSheetCount = double.Parse(Settings.Default.textBoxWarningNumberSheet);
 
 
 
-            if (value1 >= value2)
+            if (sheetCount >= warningSheetCount)
             { 
                              
                                
-                DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(Resources.messageWarningNumberSheet, Resources.messageAvertissementNbDrawing + value1.ToString(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(Resources.messageWarningNumberSheet, Resources.messageAvertissementNbDrawing + sheetCount.ToString(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                               
                 
             
@@ -381,7 +381,7 @@ namespace OblaLio.Api.V242.Examples
 
 
                 countFile++;
-                int nom = 1;
+                int duplicateNumber = 1;
 
 
 
@@ -396,15 +396,15 @@ namespace OblaLio.Api.V242.Examples
                else if (item.Name.Contains(@"?") | item.Name.Contains(@"""") | item.Name.Contains(@"/") | item.Name.Contains(@"|"))
                 {
                     
-                    SheetscantPrinT.Add(item);
+                    SheetsCantPrint.Add(item);
 
                 }
 
                 else
                 {
-                    Window iLP;
+                    Window sheetWindow;
 
-                    iLP = Window.Create(item);
+                    sheetWindow = Window.Create(item);
                     string nomOriginal = item.Name;
 
                     string displayName = "";
@@ -481,10 +481,10 @@ namespace OblaLio.Api.V242.Examples
                             if (System.IO.File.Exists(pathFileEssai + ".pdf"))
                             {
 
-                                nom++;
-                                while (System.IO.File.Exists(pathFileEssai + "-" + Resources.RenameFeuilleText + nom.ToString() + ".pdf")) nom++; // the next free number
+                                duplicateNumber++;
+                                while (System.IO.File.Exists(pathFileEssai + "-" + Resources.RenameFeuilleText + duplicateNumber.ToString() + ".pdf")) duplicateNumber++; // the next free number
 
-                                nomOriginal = nomOriginal + "-" + Resources.RenameFeuilleText + nom.ToString();
+                                nomOriginal = nomOriginal + "-" + Resources.RenameFeuilleText + duplicateNumber.ToString();
 
                             }
 
@@ -502,8 +502,8 @@ namespace OblaLio.Api.V242.Examples
                     }
 
 
-                    string parthAndname = pathFile + @"/" + nomOriginal + ".pdf";
-                    Window.ActiveWindow.ExportDrawingSheet(DrawingSheetWindowExportFormat.Pdf, DrawingSheetBatch.NoBatch, parthAndname);
+                    string pathAndName = pathFile + @"/" + nomOriginal + ".pdf";
+                    Window.ActiveWindow.ExportDrawingSheet(DrawingSheetWindowExportFormat.Pdf, DrawingSheetBatch.NoBatch, pathAndName);
 
                    
                     Window.ActiveWindow.Close();
@@ -525,9 +525,9 @@ namespace OblaLio.Api.V242.Examples
             recapFilesMessage.AppendFormat("{0}\n", Resources.messageNbDrawing + SheetTotal.Count.ToString());
             recapFilesMessage.AppendFormat("{0}\n", Resources.messageNbExportedFile + counter.ToString());
             recapFilesMessage.AppendFormat("{0}\n", Resources.messageNbFolderFile + countFileToDirectory.ToString());
-            recapFilesMessage.AppendFormat("{0}\n", Resources.messageNbDrawingSyntaxIssue + SheetscantPrinT.Count.ToString());
+            recapFilesMessage.AppendFormat("{0}\n", Resources.messageNbDrawingSyntaxIssue + SheetsCantPrint.Count.ToString());
 
-            foreach (DrawingSheet item in SheetscantPrinT)
+            foreach (DrawingSheet item in SheetsCantPrint)
             {
 
                 recapFilesMessage.AppendFormat("{0}\n", item.Name);

@@ -39,8 +39,8 @@ namespace OblaLio.Api.V242.Examples
             window.InteractionMode = InteractionMode.Solid;
 
             // the script lies beside the add-in, not in a temp folder that any user can write to
-            String tempf = Path.Combine(Path.GetDirectoryName(typeof(part_dxf_pdf_stepCapsule).Assembly.Location), ("part_dxf_pdf_step" + ".scscript"));
-            PythonRunner.RunPythonFile(tempf);
+            String scriptPath = Path.Combine(Path.GetDirectoryName(typeof(part_dxf_pdf_stepCapsule).Assembly.Location), ("part_dxf_pdf_step" + ".scscript"));
+            PythonRunner.RunPythonFile(scriptPath);
 
         }
     }
