@@ -35,8 +35,7 @@ namespace OblaLio.Api.V242.Unsupported
             else if (!TrimmedCurve.IsPlanarSet(trimmedCurves, out projectionPlane))
                 throw new System.ArgumentException("Curves are not planar");
 
-            var polygons = trimmedCurves;
-            trimmedCurves = Commands.ProjectToSolidHelper.SeparatePolygonSubCurves(polygons) ;
+            trimmedCurves = Commands.ProjectToSolidHelper.SeparatePolygonSubCurves(trimmedCurves) ;
             var resultsList = new List<ITrimmedCurve>();
             using (ISolidBody projectionBody = ((ISolidBodyInternal)solidBody).CopyFaces(targetFaces))
             {

@@ -101,15 +101,14 @@ namespace OblaLio.Api.V242.Unsupported
         public IList<Pair<double, PointUV>> FindMinRadius(Modeler.Face face, bool searchInAllSurfaceDomain)
         {
             var retvals = new List<Pair<double, PointUV>>();
-            IFace face1 = Modeler.Face.Unwrap("face", face);
+            IFace modelerFace = Modeler.Face.Unwrap("face", face);
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any,
                                               new Task(() => {
                                                var result = new FastIndexList<Pair<double, SurfaceEvaluation>>();
-                                               DefaultModeler.Modeler.FindMiniumRadiusOfCurvature(face1, result, searchInAllSurfaceDomain);
+                                               DefaultModeler.Modeler.FindMiniumRadiusOfCurvature(modelerFace, result, searchInAllSurfaceDomain);
                                                foreach (var item in result)
                                                {
-                                                   var pp = new Pair<double, PointUV>(item.First, new PointUV(item.Second.Param.U, item.Second.Param.V));
-                                                   retvals.Add(pp);
+                                                   retvals.Add(new Pair<double, PointUV>(item.First, new PointUV(item.Second.Param.U, item.Second.Param.V)));
                                                }
                                           }));
             return retvals;
@@ -133,17 +132,16 @@ namespace OblaLio.Api.V242.Unsupported
         /// <returns>A UV parameter sample grid on the face</returns>
         public IList<IList<FaceEvaluation>> FindFaceSampleGrid(Modeler.Face face, int nUDivision, int nVDivisions, double snapTol = 0.0001)
         {
-            IFace face1 = Modeler.Face.Unwrap("face", face);
+            IFace modelerFace = Modeler.Face.Unwrap("face", face);
             var retval = new List<IList<FaceEvaluation>>();
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any,
                                               new Task(() => {
-                  foreach (var grid in DefaultModeler.Modeler.FindFaceSampleGrid(face1, nUDivision, nVDivisions, snapTol))
+                  foreach (var grid in DefaultModeler.Modeler.FindFaceSampleGrid(modelerFace, nUDivision, nVDivisions, snapTol))
                   {
                                 var rowRes = new List<FaceEvaluation>();
                       foreach (var item in grid)
                       {
-                          FaceEvaluation toAdd=FaceEvaluation.Wrap(item);
-                          rowRes.Add(toAdd);
+                          rowRes.Add(FaceEvaluation.Wrap(item));
                       }
                       retval.Add(rowRes);
                   }
@@ -160,13 +158,13 @@ namespace OblaLio.Api.V242.Unsupported
 		/// <returns>True if setting succeeded. False otherwise.</returns>
         public bool SetTagAttribute(Modeler.Face face, string tag)
         {
-            IFace ikFace = Modeler.Face.Unwrap("face", face);
+            IFace modelerFace = Modeler.Face.Unwrap("face", face);
 			
 			// Tags are only supported for modeler faces (not design faces).
-			if (ikFace.Body is ISolidBody)
+			if (modelerFace.Body is ISolidBody)
 			{
-				if (NominalBodyHelper.GetNominalBody((ikFace.Body as ISolidBody)) != null) { throw ModelerFaceBelongsToDesignBody; }
-				((IHasAttributes)ikFace).SetAttribute(AttributeType.Tag, tag);
+				if (NominalBodyHelper.GetNominalBody((modelerFace.Body as ISolidBody)) != null) { throw ModelerFaceBelongsToDesignBody; }
+				((IHasAttributes)modelerFace).SetAttribute(AttributeType.Tag, tag);
 				return true;
 			}
 
@@ -181,9 +179,9 @@ namespace OblaLio.Api.V242.Unsupported
 		/// <returns>True if getting succeeded. False otherwise.</returns>
         public bool GetTagAttribute(Modeler.Face face, ref string tag)
         {
-            IFace ikFace = Modeler.Face.Unwrap("face", face);
+            IFace modelerFace = Modeler.Face.Unwrap("face", face);
 			
-			string result = ((IHasAttributes)ikFace).GetAttribute(AttributeType.Tag);
+			string result = ((IHasAttributes)modelerFace).GetAttribute(AttributeType.Tag);
 			if (string.IsNullOrEmpty(result) == false)
 			{
 				tag = result;
@@ -200,12 +198,12 @@ namespace OblaLio.Api.V242.Unsupported
 		/// <returns>True if cleaning succeeded. False otherwise.</returns>
         public bool CleanTagAttribute(Modeler.Face face)
         {
-            IFace ikFace = Modeler.Face.Unwrap("face", face);
+            IFace modelerFace = Modeler.Face.Unwrap("face", face);
 			
-			ISolidBody body = (ikFace.Body as ISolidBody);
+			ISolidBody body = (modelerFace.Body as ISolidBody);
 			if ((body != null) && (NominalBodyHelper.GetNominalBody(body) == null))
 			{
-				((IHasAttributes)ikFace).SetAttribute(AttributeType.Tag, (string)null);
+				((IHasAttributes)modelerFace).SetAttribute(AttributeType.Tag, (string)null);
 				return true;
 			}
 

@@ -35,7 +35,7 @@ namespace OblaLio.Api.V242.Unsupported
                               {
                                   IEnumerable<global::OblaLio.Modeler.IFin> internalFins = global::OblaLio.Api.V242.Modeler.Fin.Unwrap("fins", fins);
                                   double accuracy = tolerance / 10.0;
-                                  List<ITrimmedCurve> cachedCurves = internalFins.SelectMany(f =>
+                                  return internalFins.SelectMany(f =>
                                       {
                                           IEnumerable<global::OblaLio.Geometry.Point3D> points;
                                           if (!f.IsReversed)
@@ -46,11 +46,8 @@ namespace OblaLio.Api.V242.Unsupported
                                           {
                                               points = f.Edge.GetPolyline(new global::OblaLio.Geometry.PolylineAccuracy(0.29452431127378821 / 2.0, accuracy)).Reverse();
                                           }
-                                          IEnumerable<global::OblaLio.Geometry.ITrimmedCurve> curves =
-FitCurveHelper.FitPolyline(points, tolerance, method.ToInternal());
-                                          return curves;
+                                          return FitCurveHelper.FitPolyline(points, tolerance, method.ToInternal());
                                       }).Select(OblaLio.Api.V242.Geometry.TrimmedCurve.Wrap).ToList();
-                                  return cachedCurves;
                               });
         }
         #endregion

@@ -80,7 +80,7 @@ namespace OblaLio.Api.V242.Unsupported
 
         internal static OblaLio.InspectOptions UnWrap(InspectOptions opts)
         {
-            var wrappedOpts = new OblaLio.InspectOptions
+            return new OblaLio.InspectOptions
                                   {
                                       CheckSelfIntersections = opts.CheckSelfIntersections,
                                       SliverFaceTolerance = opts.SliverFaceTolerance,
@@ -89,12 +89,11 @@ namespace OblaLio.Api.V242.Unsupported
                                       SliverEdgeTolerance = opts.SliverEdgeTolerance,
                                       MaxNumberOfIssues = opts.MaxNumberOfIssues
                                   };
-            return wrappedOpts;
         }
 
         internal static InspectOptions Wrap(OblaLio.InspectOptions opts)
         {
-            var unwrapped = new InspectOptions
+            return new InspectOptions
                                 {
                                    CheckSelfIntersections  = opts.CheckSelfIntersections,
                                     SliverFaceTolerance = opts.SliverFaceTolerance,
@@ -104,7 +103,6 @@ namespace OblaLio.Api.V242.Unsupported
                                     MaxNumberOfIssues = opts.MaxNumberOfIssues
 
                                 };
-            return unwrapped;
         }
         #endregion
 
@@ -114,12 +112,11 @@ namespace OblaLio.Api.V242.Unsupported
         /// <returns>This object, string-formatted.</returns>
         public override string ToString()
         {
-            string result = string.Format("InspectOptions: CheckGeometry {0}, FindG1Discontinuities: {1}, " +
+            return string.Format("InspectOptions: CheckGeometry {0}, FindG1Discontinuities: {1}, " +
                                           "CheckSelfIntersections: {2}, SliverEdgeTolerance: {3} SliverFaceTolerance: {4} " +
                                           "MaxNumberOfIssues: {5}",
                                           CheckGeometry,FindG1Discontinuities,CheckSelfIntersections,SliverEdgeTolerance,
                                           SliverFaceTolerance,MaxNumberOfIssues);
-            return result;
         }
     }
 }

@@ -48,24 +48,22 @@ namespace OblaLio.Api.V242.Unsupported
 
         internal static OblaLio.Modeler.KnitOptions UnWrap(KnitOptions opts)
         {
-            var wrappedOpts = new OblaLio.Modeler.KnitOptions
+            return new OblaLio.Modeler.KnitOptions
                                   {
                                       Tolerance = opts.Tolerance,
                                       AllowEdgeSplit = opts.AllowEdgeSplit,
                                       AllowNonManifold = opts.AllowNonManifold
                                   };
-            return wrappedOpts;
         }
 
         internal static KnitOptions Wrap(OblaLio.Modeler.KnitOptions opts)
         {
-            var unwrapped = new KnitOptions
+            return new KnitOptions
                                 {
                                     Tolerance = opts.Tolerance,
                                     AllowEdgeSplit = opts.AllowEdgeSplit,
                                     AllowNonManifold = opts.AllowNonManifold
                                 };
-            return unwrapped;
         }
 
         #endregion
@@ -76,8 +74,7 @@ namespace OblaLio.Api.V242.Unsupported
         /// <returns>This object, string-formatted.</returns>
         public override string ToString()
         {
-            string result = string.Format("KnitOptions: Tolerance {0}, AllowEdgeSplit: {1}, AllowNonManifold: {2}", Tolerance, AllowEdgeSplit, AllowNonManifold);
-            return result;
+            return string.Format("KnitOptions: Tolerance {0}, AllowEdgeSplit: {1}, AllowNonManifold: {2}", Tolerance, AllowEdgeSplit, AllowNonManifold);
         }
     }
 }

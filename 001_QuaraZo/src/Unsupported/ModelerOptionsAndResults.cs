@@ -439,8 +439,7 @@ namespace OblaLio.Api.V242.Unsupported
         #region Create
         public static MergeBodiesOptions Create()
         {
-            MergeBodiesOptions option = new MergeBodiesOptions();
-            return option;
+            return new MergeBodiesOptions();
         }
 
         public static ScModeler.MergeBodiesOptions UnWrap(MergeBodiesOptions opts)
@@ -587,9 +586,7 @@ namespace OblaLio.Api.V242.Unsupported
         }
         static public BooleanFailureInfo Create()
         {
-            BooleanFailureInfo retval = new BooleanFailureInfo();
-
-            return retval;
+            return new BooleanFailureInfo();
         }
 
         static public BooleanFailureInfo Wrap(OblaLio.Modeler.BooleanFailureInfo info)
@@ -767,9 +764,7 @@ namespace OblaLio.Api.V242.Unsupported
 
         public static SweepOptions Create()
         {
-            SweepOptions options = new SweepOptions();
-
-            return options;
+            return new SweepOptions();
         }
         #endregion
 
