@@ -1,5 +1,5 @@
-// Stand-in for the CAD application (OblaLio): the parts of its internal model that the modeler
-// slice of the API reaches (design objects' interfaces, inspection results and options, locks,
+// Stand-in for the CAD application (OblaLio): the parts of its internal model that the API's modeler
+// classes reach (design objects' interfaces, inspection results and options, locks,
 // configurations, stored selections, id paths of objects).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the CAD application (OblaLio): the plain helpers that its modeler slice hands the
+// Stand-in for the CAD application (OblaLio): the plain helpers that its modeler hands the
 // API (delegates of work, collections, transactions, the scripting context's error channel).
 using System;
 using System.Collections.Generic;
