@@ -114,8 +114,8 @@ namespace OblaLio.Api.V242.Examples
                 if (crv.Shape.Geometry.GetType() != typeof(Circle))    
                 {
                     crv.Transform(Matrix.CreateMapping(frame).Inverse);
-                    IDesignCurve crv2 = DesignCurve.Create(part, crv.Shape);   
-                    copiedCurves.Add(crv2);
+                    IDesignCurve crvCopy = DesignCurve.Create(part, crv.Shape);   
+                    copiedCurves.Add(crvCopy);
  
                 }
                 if (crv.Shape.Geometry.GetType() == typeof(Circle))
