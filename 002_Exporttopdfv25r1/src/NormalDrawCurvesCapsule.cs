@@ -74,7 +74,7 @@ namespace OblaLio.Api.V242.Examples
             Document doc = Window.ActiveWindow.Document;
             Part mainPart = doc.MainPart;
             Boolean isDesign = false;
-            DesignBody db = null;
+            DesignBody rebuiltBody = null;
 
             ICollection<IDocObject> theSelection = window.ActiveContext.Selection;
             List<IDocObject> selectionList = new System.Collections.Generic.List<IDocObject>();
@@ -191,17 +191,17 @@ namespace OblaLio.Api.V242.Examples
 
                 if (isDesign == false)
                 {
-                    db = DesignBody.Create(theComponent.Content.Master, theBodyName, myBodyCopy);
+                    rebuiltBody = DesignBody.Create(theComponent.Content.Master, theBodyName, myBodyCopy);
 
                 }
 
                 if (isDesign == true)
                 {
-                    db = DesignBody.Create(mainPart, theBodyName, myBodyCopy);
+                    rebuiltBody = DesignBody.Create(mainPart, theBodyName, myBodyCopy);
 
 
                 }
-                db.SetColor(null, theColor);
+                rebuiltBody.SetColor(null, theColor);
 
                 Window.ActiveWindow.SetProjection(previousView, true, true);
             }

@@ -41,7 +41,7 @@ namespace OblaLio.Api.V242.Examples
 
             bool vertRotation = false;
 
-            DesignBody db = null;
+            DesignBody rebuiltBody = null;
             List<IDesignBody> allBodies = new List<IDesignBody>();
             GatherBodies(part.Master, allBodies);
 
@@ -145,19 +145,19 @@ namespace OblaLio.Api.V242.Examples
             Dictionary<Body, Part> bodyParts = new Dictionary<Body, Part>();
             Dictionary<Body, Color?> bodyColors = new Dictionary<Body, Color?>();
 
-            foreach (IDesignBody obj in allBodies)
+            foreach (IDesignBody desBody in allBodies)
             {
-                Body shape = obj.Master.Shape.Copy();
-                string name = obj.Name;
+                Body shape = desBody.Master.Shape.Copy();
+                string name = desBody.Name;
                 bodyNames.Add(shape, name);
-                bodyParts.Add(shape, obj.Master.GetAncestor<Part>());
-                bodyColors.Add(shape, obj.Master.GetColor(null));
+                bodyParts.Add(shape, desBody.Master.GetAncestor<Part>());
+                bodyColors.Add(shape, desBody.Master.GetColor(null));
             }
 
             //Delete Bodies
-            foreach (IDesignBody obj in allBodies) 
+            foreach (IDesignBody desBody in allBodies) 
             {
-                obj.Master.Delete();
+                desBody.Master.Delete();
             }
 
             try
@@ -184,8 +184,8 @@ namespace OblaLio.Api.V242.Examples
 
                 foreach (KeyValuePair<Body, string> entry in bodyNames)
                 {
-                    db = DesignBody.Create(bodyParts[entry.Key], entry.Value, entry.Key);
-                    db.SetColor(null, bodyColors[entry.Key]);
+                    rebuiltBody = DesignBody.Create(bodyParts[entry.Key], entry.Value, entry.Key);
+                    rebuiltBody.SetColor(null, bodyColors[entry.Key]);
                 }
             }
         }

@@ -217,7 +217,7 @@ namespace OblaLio.Api.V242.Examples
             ICollection<IDocObject> selection = window.ActiveContext.Selection;
             ICollection<IComponent> descendantsAll = new List<IComponent>();
 
-            ICollection<DrawingSheet> figDoc = document.DrawingSheets;
+            ICollection<DrawingSheet> documentSheets = document.DrawingSheets;
 
 
 
@@ -229,9 +229,9 @@ namespace OblaLio.Api.V242.Examples
 
                 {
 
-                    foreach (DrawingSheet iFig in figDoc)
+                    foreach (DrawingSheet sheet in documentSheets)
                     {
-                        SheetTotal.Add(iFig);
+                        SheetTotal.Add(sheet);
 
 
                     }
@@ -339,10 +339,10 @@ namespace OblaLio.Api.V242.Examples
             foreach (OblaLio.Api.V242.Document item in DocsExt)
             {
 
-                foreach (DrawingSheet iFig in item.DrawingSheets)
+                foreach (DrawingSheet sheet in item.DrawingSheets)
                 {
 
-                    SheetTotal.Add(iFig);
+                    SheetTotal.Add(sheet);
 
 
                 }
